@@ -1,0 +1,9 @@
+namespace WebPedidos
+{
+    public partial class RelatMetasRepres
+    {
+        protected global::System.Web.UI.ScriptManager ScriptManager1;
+        protected global::Microsoft.Reporting.WebForms.ReportViewer ReportViewer1;
+        protected global::System.Web.UI.WebControls.ObjectDataSource ODS_Pedido;
+    }
+}
