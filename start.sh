@@ -1,0 +1,49 @@
+#!/usr/bin/env bash
+# Starts WebPedidos: fastcgi-mono-server4 behind nginx, serving src/WebPedidos on 127.0.0.1:$WEB_PORT.
+# Ctrl-C (or SIGTERM) stops every server it started.
+set -eu
+here=$(cd "$(dirname "$0")" && pwd)
+root="$here/src/WebPedidos"
+WEB_PORT=${WEB_PORT:-8080}
+FASTCGI_PORT=${FASTCGI_PORT:-9001}
+run=$(mktemp -d /tmp/webpedidos.XXXXXX)
+pids=()
+stop() { trap - INT TERM EXIT; kill "${pids[@]}" 2>/dev/null; wait 2>/dev/null; rm -rf "$run"; }
+trap stop INT TERM EXIT
+
+[ -f "$root/bin/WebPedidos.dll" ] || { echo "build first: dotnet build WebPedidos.sln" >&2; exit 1; }
+
+mkdir -p "$run/tmp" "$run/nginx"
+cat > "$run/nginx.conf" <<CONF
+daemon off;
+pid $run/nginx.pid;
+error_log $run/nginx/error.log;
+events { worker_connections 64; }
+http {
+  access_log off;
+  client_body_temp_path $run/nginx/body;
+  fastcgi_temp_path $run/nginx/fastcgi;
+  proxy_temp_path $run/nginx/proxy;
+  uwsgi_temp_path $run/nginx/uwsgi;
+  scgi_temp_path $run/nginx/scgi;
+  client_max_body_size 20m;
+  server {
+    listen 127.0.0.1:$WEB_PORT;
+    root $root;
+    location ~* ^/(bin|obj|App_Data)(/|$) { deny all; }
+    location / {
+      fastcgi_pass 127.0.0.1:$FASTCGI_PORT;
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param PATH_INFO "";
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+    }
+  }
+}
+CONF
+
+TMPDIR="$run/tmp" fastcgi-mono-server4 --applications=/:"$root" --socket=tcp:127.0.0.1:$FASTCGI_PORT --printlog &
+pids+=($!)
+nginx -c "$run/nginx.conf" -p "$run/nginx" &
+pids+=($!)
+echo "WebPedidos: http://127.0.0.1:$WEB_PORT/Login.aspx"
+wait -n

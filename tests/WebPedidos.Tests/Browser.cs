@@ -1,0 +1,43 @@
+using System.Net;
+using System.Text.RegularExpressions;
+
+namespace WebPedidos.Tests;
+
+// A user's browser for WebForms pages: cookie jar, and postbacks that send the page's hidden fields back.
+public sealed class Browser
+{
+    private readonly HttpClient client;
+    public Uri Url { get; private set; }
+    public string Html { get; private set; } = "";
+    public HttpStatusCode Status { get; private set; }
+
+    public Browser(Uri baseUri, bool followRedirects = true)
+    {
+        client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = followRedirects });
+        Url = baseUri;
+    }
+
+    public string Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(Url, path)));
+
+    // Posts the current page back, as a click on a button (its name in fields) or a __doPostBack(eventTarget, eventArgument).
+    public string Post(Dictionary<string, string> fields, string eventTarget = "", string eventArgument = "")
+    {
+        var form = new Dictionary<string, string>();
+        foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+            form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+        form["__EVENTTARGET"] = eventTarget;
+        form["__EVENTARGUMENT"] = eventArgument;
+        foreach (var field in fields) form[field.Key] = field.Value;
+        return Send(new HttpRequestMessage(HttpMethod.Post, Url) { Content = new FormUrlEncodedContent(form) });
+    }
+
+    private string Send(HttpRequestMessage request)
+    {
+        using var response = client.Send(request);
+        Url = response.RequestMessage.RequestUri;
+        Status = response.StatusCode;
+        if (response.Headers.Location != null) Url = new Uri(Url, response.Headers.Location);
+        Html = response.Content.ReadAsStringAsync().Result;
+        return Html;
+    }
+}

@@ -1,0 +1,49 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+
+namespace WebPedidos.Tests;
+
+// Starts the program through the README's start script, on free ports, and stops it at the end.
+public sealed class WebPedidosApp : IDisposable
+{
+    public Uri BaseUri { get; }
+    private readonly Process process;
+
+    public WebPedidosApp()
+    {
+        string root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "start.sh"))) root = Path.GetDirectoryName(root);
+        int webPort = FreePort();
+        var info = new ProcessStartInfo("bash", Path.Combine(root, "start.sh")) { WorkingDirectory = root };
+        info.Environment["WEB_PORT"] = webPort.ToString();
+        info.Environment["FASTCGI_PORT"] = FreePort().ToString();
+        process = Process.Start(info);
+        BaseUri = new Uri($"http://127.0.0.1:{webPort}/");
+        using var client = new HttpClient();
+        for (var limit = DateTime.Now.AddMinutes(3); DateTime.Now < limit; Thread.Sleep(500))
+        {
+            if (process.HasExited) throw new InvalidOperationException("start.sh ended early");
+            try { if (client.GetAsync(new Uri(BaseUri, "Login.aspx")).Result.StatusCode == HttpStatusCode.OK) return; }
+            catch (AggregateException) { }
+        }
+        throw new TimeoutException("WebPedidos did not answer");
+    }
+
+    public Browser NewBrowser() => new Browser(BaseUri);
+
+    private static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    public void Dispose()
+    {
+        Process.Start("kill", $"-TERM {process.Id}").WaitForExit();
+        if (!process.WaitForExit(15000)) process.Kill(true);
+    }
+}
