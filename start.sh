@@ -6,12 +6,12 @@ here=$(cd "$(dirname "$0")" && pwd)
 root="$here/src/WebPedidos"
 WEB_PORT=${WEB_PORT:-8080}
 FASTCGI_PORT=${FASTCGI_PORT:-9001}
+[ -f "$root/bin/WebPedidos.dll" ] || { echo "build first: dotnet build WebPedidos.sln" >&2; exit 1; }
+
 run=$(mktemp -d /tmp/webpedidos.XXXXXX)
 pids=()
-stop() { trap - INT TERM EXIT; kill "${pids[@]}" 2>/dev/null; wait 2>/dev/null; rm -rf "$run"; }
+stop() { trap - INT TERM EXIT; kill "${pids[@]}" 2>/dev/null || true; wait 2>/dev/null; rm -rf "$run"; }
 trap stop INT TERM EXIT
-
-[ -f "$root/bin/WebPedidos.dll" ] || { echo "build first: dotnet build WebPedidos.sln" >&2; exit 1; }
 
 mkdir -p "$run/tmp" "$run/nginx"
 cat > "$run/nginx.conf" <<CONF
