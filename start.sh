@@ -1,12 +1,14 @@
 #!/usr/bin/env bash
-# Starts WebPedidos: fastcgi-mono-server4 behind nginx, serving src/WebPedidos on 127.0.0.1:$WEB_PORT.
+# Starts WebPedidos: the SQL Server stand-in on 127.0.0.1:1433 (a fresh database: schema + ERP sample rows),
+# then fastcgi-mono-server4 behind nginx, serving src/WebPedidos on 127.0.0.1:$WEB_PORT.
 # Ctrl-C (or SIGTERM) stops every server it started.
 set -eu
 here=$(cd "$(dirname "$0")" && pwd)
 root="$here/src/WebPedidos"
 WEB_PORT=${WEB_PORT:-8080}
 FASTCGI_PORT=${FASTCGI_PORT:-9001}
-[ -f "$root/bin/WebPedidos.dll" ] || { echo "build first: dotnet build WebPedidos.sln" >&2; exit 1; }
+sqlserver="$here/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll"
+[ -f "$root/bin/WebPedidos.dll" ] && [ -f "$sqlserver" ] || { echo "build first: dotnet build WebPedidos.sln" >&2; exit 1; }
 
 run=$(mktemp -d /tmp/webpedidos.XXXXXX)
 pids=()
@@ -40,6 +42,14 @@ http {
   }
 }
 CONF
+
+dotnet "$sqlserver" --port 1433 --user webpedidos --password webpedidos \
+  "$root/App_Data/WebPedidos.sql" "$here/stubs/SqlServer/ErpDados.sql" &
+pids+=($!)
+until (echo > /dev/tcp/127.0.0.1/1433) 2>/dev/null; do
+  kill -0 "${pids[0]}" 2>/dev/null || exit 1
+  sleep 0.2
+done
 
 TMPDIR="$run/tmp" fastcgi-mono-server4 --applications=/:"$root" --socket=tcp:127.0.0.1:$FASTCGI_PORT --printlog &
 pids+=($!)

@@ -7,6 +7,7 @@ namespace WebPedidos.Tests;
 public sealed class Browser
 {
     private readonly HttpClient client;
+    private readonly Uri baseUri;
     public Uri Url { get; private set; }
     public string Html { get; private set; } = "";
     public HttpStatusCode Status { get; private set; }
@@ -14,10 +15,11 @@ public sealed class Browser
     public Browser(Uri baseUri, bool followRedirects = true)
     {
         client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = followRedirects });
-        Url = baseUri;
+        Url = this.baseUri = baseUri;
     }
 
-    public string Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(Url, path)));
+    // path: from the site's root, as "Security/Principal.aspx".
+    public string Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(baseUri, path)));
 
     // Posts the current page back, as a click on a button (its name in fields) or a __doPostBack(eventTarget, eventArgument).
     public string Post(Dictionary<string, string> fields, string eventTarget = "", string eventArgument = "")

@@ -1,5 +1,7 @@
 using System.Net;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WebPedidos.Tests;
 
 public class LoginTests : IClassFixture<WebPedidosApp>
@@ -17,12 +19,32 @@ public class LoginTests : IClassFixture<WebPedidosApp>
         Assert.Contains("Login.aspx", browser.Url.AbsolutePath);
     }
 
-    [Fact]
-    public void UnknownUserGetsTheAlert()
+    [Theory]
+    [InlineData("admin", "admin", "Bem Vindo (Administrad) LogOff")]
+    [InlineData("joao", "joao123", "Bem Vindo (Joao da Sil) LogOff")]
+    public void UserOfEachProfileLogsIn(string usuario, string senha, string boasVindas)
+    {
+        var browser = new Browser(app.BaseUri, followRedirects: false);
+        LogIn(browser, usuario, senha);
+        Assert.Equal(HttpStatusCode.Found, browser.Status);
+        Assert.Equal("/Security/Principal.aspx", browser.Url.AbsolutePath);
+        browser.Get("Security/Erro.aspx");
+        Assert.Contains(boasVindas, browser.Html);
+    }
+
+    [Theory]
+    [InlineData("joao", "errada")]
+    [InlineData("pedro", "pedro123")]
+    public void WrongPasswordOrInactiveUserGetsTheAlert(string usuario, string senha)
     {
         var browser = app.NewBrowser();
-        browser.Get("Login.aspx");
-        browser.Post(new() { ["txtUsuario"] = "ninguem", ["txtSenha"] = "errada", ["btnAutenticar"] = "Entrar" });
+        LogIn(browser, usuario, senha);
         Assert.Contains("alert('Usuário ou Senha Inválido!')", browser.Html);
+    }
+
+    private static void LogIn(Browser browser, string usuario, string senha)
+    {
+        browser.Get("Login.aspx");
+        browser.Post(new() { ["txtUsuario"] = usuario, ["txtSenha"] = senha, ["btnAutenticar"] = "Entrar" });
     }
 }

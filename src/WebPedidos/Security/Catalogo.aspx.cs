@@ -46,7 +46,7 @@ namespace WebPedidos.Security
                    URL = "~\\Imagens\\SemImagem.jpg";
 
             StringBuilder CmdSql = new StringBuilder();
-            CmdSql.Append("Select EnderecoURL From Web_Produtos Where Codigo_Renlara = '" + (produto ?? string.Empty).Replace("'", "''") + "'");
+            CmdSql.Append("Select EnderecoURL From Web_Produtos Where Codigo_Asix = '" + (produto ?? string.Empty).Replace("'", "''") + "'");
 
             DataSet DtS_Consulta = new DataSet();
             DtS_Consulta = comandosql.RetornaDataSet(CmdSql.ToString());
@@ -99,8 +99,8 @@ namespace WebPedidos.Security
                 return;
             }
 
-            SelectCommando = "Select distinct codigo_renlara, EnderecoURL  From Web_Produtos ";	    
-            SelectCommando  += " Inner Join Web_ReferenciaProduto on Referencia = Codigo_Renlara ";
+            SelectCommando = "Select distinct Codigo_Asix, EnderecoURL  From Web_Produtos ";	    
+            SelectCommando  += " Inner Join Web_ReferenciaProduto on Referencia = Codigo_Asix ";
             SelectCommando += " Where Familia = '" + HttpContext.Current.Session["Gerais.Familia"].ToString().Replace("'", "''") + "'";
             SelectCommando += " And EnderecoURL <> ''";
             if (this.TxtReferencia.Text != string.Empty | TxtReferencia.Text != "")

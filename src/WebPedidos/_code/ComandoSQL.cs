@@ -105,7 +105,7 @@ namespace WebPedidos
             StrSql.Append("select ValorMaximo, PR.Peripi from Web_Produto_ListaPreco as P ");
             StrSql.Append(" Inner Join Web_Modelo as M on M.Modelo = @ModeloPedido And M.ListaPreco = P.CodigoLista");
             StrSql.Append(" Inner Join Web_ListaPreco as L on L.Codigo = P.CodigoLista ");
-            StrSql.Append(" Inner Join Web_Produtos as PR on PR.Codigo_Renlara = P.Produto");
+            StrSql.Append(" Inner Join Web_Produtos as PR on PR.Codigo_Asix = P.Produto");
             StrSql.Append(" Where p.Produto = @Produto");
 
             SqlConnection.ClearAllPools();

@@ -1,0 +1,80 @@
+-- Stand-in for the ERP ("Asix"): sample rows it would keep in step in the Web_* tables.
+-- Dates that pages read as "today" or "this month" are written from GETDATE(), so the data stays current.
+
+INSERT INTO Web_Regional VALUES ('01', 'REGIONAL SUL', 'CARLOS SOUZA');
+INSERT INTO Web_Equipe VALUES ('01', 'EQUIPE PORTO ALEGRE', 'ANA LIMA', '01');
+INSERT INTO Web_Equipe VALUES ('02', 'EQUIPE CURITIBA', 'PAULO REIS', '01');
+INSERT INTO Web_Representante VALUES ('000001', 'JOAO DA SILVA REPRESENTACOES', '01', 1);
+INSERT INTO Web_Representante VALUES ('000002', 'MARIA OLIVEIRA REPRESENTACOES', '02', 1);
+INSERT INTO Usuarios VALUES ('joao', 'Joao da Silva', 'joao123', 'joao@representante.local', 'R', 1, '000001', '', '', '', '', './');
+INSERT INTO Usuarios VALUES ('maria', 'Maria Oliveira', 'maria123', 'maria@representante.local', 'R', 1, '000002', '', '', '', '', './');
+INSERT INTO Usuarios VALUES ('pedro', 'Pedro Antigo', 'pedro123', 'pedro@representante.local', 'R', 0, '000001', '', '', '', '', './');
+
+INSERT INTO Web_Municip VALUES ('4314902', 'PORTO ALEGRE', 'RS');
+INSERT INTO Web_Municip VALUES ('4106902', 'CURITIBA', 'PR');
+INSERT INTO Web_Municip VALUES ('3550308', 'SAO PAULO', 'SP');
+INSERT INTO Web_Segmento VALUES ('01', 'JOALHERIA');
+INSERT INTO Web_Segmento VALUES ('02', 'OTICA');
+INSERT INTO Web_Segmento VALUES ('03', 'PRESENTES');
+INSERT INTO Web_CondPag VALUES ('0001', 'A VISTA');
+INSERT INTO Web_CondPag VALUES ('0002', '30 DIAS');
+INSERT INTO Web_CondPag VALUES ('0003', '30/60/90 DIAS');
+INSERT INTO Web_ListaPreco VALUES ('LP01', 'LISTA VAREJO');
+INSERT INTO Web_ListaPreco VALUES ('LP02', 'LISTA ATACADO');
+INSERT INTO Web_Modelo VALUES ('PV', 'PEDIDO VAREJO', 'LP01');
+INSERT INTO Web_Modelo VALUES ('PA', 'PEDIDO ATACADO', 'LP02');
+INSERT INTO Web_TipVenda VALUES ('V1', 'VENDA NORMAL', 0);
+INSERT INTO Web_TipVenda VALUES ('V2', 'VENDA PROMOCIONAL', 10);
+INSERT INTO Web_FamiliaItem VALUES ('AN', 'ANEIS');
+INSERT INTO Web_FamiliaItem VALUES ('BR', 'BRINCOS');
+INSERT INTO Web_Banhos VALUES ('OU', 'OURO');
+INSERT INTO Web_Banhos VALUES ('PR', 'PRATA');
+INSERT INTO Web_Acabamentos VALUES ('PO', 'POLIDO');
+INSERT INTO Web_Acabamentos VALUES ('FO', 'FOSCO');
+
+INSERT INTO Web_Produtos VALUES ('AN1001', 'ANEL SOLITARIO', 120.00, 10.00, 'Imagens/AN1001.jpg', 'AN');
+INSERT INTO Web_Produtos VALUES ('AN1002', 'ANEL APARADOR', 80.00, 10.00, 'Imagens/AN1002.jpg', 'AN');
+INSERT INTO Web_Produtos VALUES ('BR2001', 'BRINCO ARGOLA', 60.00, 5.00, 'Imagens/BR2001.jpg', 'BR');
+INSERT INTO Web_Produtos VALUES ('BR2002', 'BRINCO GOTA', 45.00, 5.00, '', 'BR');
+INSERT INTO Web_ReferenciaProduto VALUES ('AN1001OUPO14', 'AN1001', 'PRIMAVERA', 'OU', 'PO', '14', 0);
+INSERT INTO Web_ReferenciaProduto VALUES ('AN1001OUPO16', 'AN1001', 'PRIMAVERA', 'OU', 'PO', '16', 0);
+INSERT INTO Web_ReferenciaProduto VALUES ('AN1001PRFO14', 'AN1001', 'PRIMAVERA', 'PR', 'FO', '14', 0);
+INSERT INTO Web_ReferenciaProduto VALUES ('AN1002OUPO16', 'AN1002', 'PRIMAVERA', 'OU', 'PO', '16', 0);
+INSERT INTO Web_ReferenciaProduto VALUES ('BR2001OUPO00', 'BR2001', 'VERAO', 'OU', 'PO', '0', 0);
+INSERT INTO Web_ReferenciaProduto VALUES ('BR2001PRPO00', 'BR2001', 'VERAO', 'PR', 'PO', '0', 1);
+INSERT INTO Web_ReferenciaProduto VALUES ('BR2002OUFO00', 'BR2002', 'VERAO', 'OU', 'FO', '0', 0);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP01', 'AN1001', 120.00);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP01', 'AN1002', 80.00);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP01', 'BR2001', 60.00);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP01', 'BR2002', 45.00);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'AN1001', 100.00);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'AN1002', 70.00);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'BR2001', 50.00);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'BR2002', 38.00);
+
+INSERT INTO Web_Cliente VALUES ('000101', '000101', 'JOALHERIA BRILHO LTDA', 'BRILHO', 'RITA', '(51) 3333-1010', '', 'RUA DOS ANDRADAS, 100', 'CENTRO',
+    '90020-000', '4314902', 'RS', '01', 'J', '11.222.333/0001-81', NULL, '096/1234567', NULL, '', '', '', '2005-03-15 00:00:00', 'compras@brilho.local', '',
+    'I', 1, 'joao', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0002', 'PV', 'V1', '000001');
+INSERT INTO Web_Cliente VALUES ('000102', '000102', 'OTICA VISAO CLARA LTDA', 'VISAO CLARA', 'MARCOS', '(51) 3333-2020', '', 'AV. IPIRANGA, 2000', 'AZENHA',
+    '90160-090', '4314902', 'RS', '02', 'J', '22.333.444/0001-05', NULL, '096/7654321', NULL, '', '', '', '2010-08-01 00:00:00', 'compras@visaoclara.local', '',
+    'I', 1, 'joao', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0003', 'PA', 'V2', '000001');
+INSERT INTO Web_Cliente VALUES ('000103', '000103', 'ANA PAULA SOUZA', 'ANA PAULA', 'ANA', '(51) 99999-3030', '', 'RUA DA REPUBLICA, 30', 'CIDADE BAIXA',
+    '90050-320', '4314902', 'RS', '03', 'F', NULL, '123.456.789-09', NULL, '1234567890', '', '', '', '1985-11-20 00:00:00', 'ana@cliente.local', '',
+    'I', 1, 'joao', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0001', 'PV', 'V1', '000001');
+INSERT INTO Web_Cliente VALUES ('000201', '000201', 'PRESENTES CURITIBA ME', 'PRESENTES CWB', 'JULIA', '(41) 3333-4040', '', 'RUA XV DE NOVEMBRO, 400', 'CENTRO',
+    '80020-310', '4106902', 'PR', '03', 'J', '33.444.555/0001-10', NULL, '101/1112223', NULL, '', '', '', '2015-01-10 00:00:00', 'compras@presentescwb.local', '',
+    'I', 1, 'maria', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0002', 'PV', 'V1', '000002');
+
+INSERT INTO Web_Parc_Rec VALUES ('000101', 'NF001501', '1', DATEADD(d, 20, GETDATE()), 500.00, 0, 500.00);
+INSERT INTO Web_Parc_Rec VALUES ('000102', 'NF001502', '1', DATEADD(d, -10, GETDATE()), 300.00, 0, 300.00);
+INSERT INTO Web_Parc_Rec VALUES ('000102', 'NF001502', '2', DATEADD(d, 20, GETDATE()), 300.00, 0, 300.00);
+INSERT INTO Web_Parc_Rec VALUES ('000201', 'NF001503', '1', DATEADD(d, 15, GETDATE()), 250.00, 100.00, 250.00);
+INSERT INTO Web_Quota VALUES ('000001', DATEADD(mm, DATEDIFF(mm, 0, GETDATE()), 0), DATEADD(s, -1, DATEADD(mm, DATEDIFF(mm, 0, GETDATE()) + 1, 0)), 10000.00);
+INSERT INTO Web_Quota VALUES ('000002', DATEADD(mm, DATEDIFF(mm, 0, GETDATE()), 0), DATEADD(s, -1, DATEADD(mm, DATEDIFF(mm, 0, GETDATE()) + 1, 0)), 8000.00);
+INSERT INTO Web_NotasComissao VALUES ('000001', '001501', DATEADD(d, -2, GETDATE()), 'PC-77', '000101', 45.00);
+INSERT INTO Web_NotasComissao VALUES ('000002', '001503', DATEADD(d, -1, GETDATE()), 'PC-80', '000201', 22.50);
+
+INSERT INTO Web_Pedido VALUES ('000000000001', '500001', '900001', 'V1', 'PV', '000101', '000001', 'PC-77', 'F', DATEADD(d, -40, GETDATE()), '0002',
+    240.00, 240.00, 'PEDIDO FATURADO PELO ERP', 0, '01', 'RITA', 1, 0, 0, 0);
+INSERT INTO Web_ItemPed VALUES ('000000000001', '500001', '900001', '01', 'AN1001', '', 2, 120.00, 120.00, 0, 240.00, 0, 240.00, 'LP01', 0);
+INSERT INTO Web_ListaPV VALUES ('000000000001', '500001', '900001', '', '01', 'AN1001OUPO14', 2);
