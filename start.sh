@@ -29,6 +29,7 @@ http {
   uwsgi_temp_path $run/nginx/uwsgi;
   scgi_temp_path $run/nginx/scgi;
   client_max_body_size 20m;
+  charset utf-8;
   server {
     listen 127.0.0.1:$WEB_PORT;
     root $root;

@@ -53,16 +53,16 @@ INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'BR2001', 50.00);
 INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'BR2002', 38.00);
 
 INSERT INTO Web_Cliente VALUES ('000101', '000101', 'JOALHERIA BRILHO LTDA', 'BRILHO', 'RITA', '(51) 3333-1010', '', 'RUA DOS ANDRADAS, 100', 'CENTRO',
-    '90020-000', '4314902', 'RS', '01', 'J', '11.222.333/0001-81', NULL, '096/1234567', NULL, '', '', '', '2005-03-15 00:00:00', 'compras@brilho.local', '',
+    '90020-000', '4314902', 'RS', '01', 'J', '11222333000181', NULL, '096/1234567', NULL, '', '', '', '2005-03-15 00:00:00', 'compras@brilho.local', '',
     'I', 1, 'joao', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0002', 'PV', 'V1', '000001');
 INSERT INTO Web_Cliente VALUES ('000102', '000102', 'OTICA VISAO CLARA LTDA', 'VISAO CLARA', 'MARCOS', '(51) 3333-2020', '', 'AV. IPIRANGA, 2000', 'AZENHA',
-    '90160-090', '4314902', 'RS', '02', 'J', '22.333.444/0001-05', NULL, '096/7654321', NULL, '', '', '', '2010-08-01 00:00:00', 'compras@visaoclara.local', '',
+    '90160-090', '4314902', 'RS', '02', 'J', '22333444000105', NULL, '096/7654321', NULL, '', '', '', '2010-08-01 00:00:00', 'compras@visaoclara.local', '',
     'I', 1, 'joao', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0003', 'PA', 'V2', '000001');
 INSERT INTO Web_Cliente VALUES ('000103', '000103', 'ANA PAULA SOUZA', 'ANA PAULA', 'ANA', '(51) 99999-3030', '', 'RUA DA REPUBLICA, 30', 'CIDADE BAIXA',
-    '90050-320', '4314902', 'RS', '03', 'F', NULL, '123.456.789-09', NULL, '1234567890', '', '', '', '1985-11-20 00:00:00', 'ana@cliente.local', '',
+    '90050-320', '4314902', 'RS', '03', 'F', NULL, '12345678909', NULL, '1234567890', '', '', '', '1985-11-20 00:00:00', 'ana@cliente.local', '',
     'I', 1, 'joao', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0001', 'PV', 'V1', '000001');
 INSERT INTO Web_Cliente VALUES ('000201', '000201', 'PRESENTES CURITIBA ME', 'PRESENTES CWB', 'JULIA', '(41) 3333-4040', '', 'RUA XV DE NOVEMBRO, 400', 'CENTRO',
-    '80020-310', '4106902', 'PR', '03', 'J', '33.444.555/0001-10', NULL, '101/1112223', NULL, '', '', '', '2015-01-10 00:00:00', 'compras@presentescwb.local', '',
+    '80020-310', '4106902', 'PR', '03', 'J', '33444555000110', NULL, '101/1112223', NULL, '', '', '', '2015-01-10 00:00:00', 'compras@presentescwb.local', '',
     'I', 1, 'maria', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0002', 'PV', 'V1', '000002');
 
 INSERT INTO Web_Parc_Rec VALUES ('000101', 'NF001501', '1', DATEADD(d, 20, GETDATE()), 500.00, 0, 500.00);

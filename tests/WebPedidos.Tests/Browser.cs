@@ -33,6 +33,32 @@ public sealed class Browser
         return Send(new HttpRequestMessage(HttpMethod.Post, Url) { Content = new FormUrlEncodedContent(form) });
     }
 
+    public void LogIn(string usuario, string senha)
+    {
+        Get("Login.aspx");
+        Post(new() { ["txtUsuario"] = usuario, ["txtSenha"] = senha, ["btnAutenticar"] = "Entrar" });
+    }
+
+    // The posted name of a control of a page on the master page.
+    public static string Campo(string id) => "ctl00$MainContent$" + id;
+
+    public string Valor(string id)
+    {
+        string name = Regex.Escape(Campo(id));
+        var area = Regex.Match(Html, $"<textarea[^>]*name=\"{name}\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline);
+        var input = Regex.Match(Html, $"<input[^>]*name=\"{name}\"[^>]*>");
+        string value = area.Success ? area.Groups[1].Value.Trim() : Regex.Match(input.Value, "value=\"([^\"]*)\"").Groups[1].Value;
+        return WebUtility.HtmlDecode(value);
+    }
+
+    public string Selecionado(string id)
+    {
+        var select = Regex.Match(Html, $"name=\"{Regex.Escape(Campo(id))}\".*?</select>", RegexOptions.Singleline);
+        return Regex.Match(select.Value, "selected=\"selected\" value=\"([^\"]*)\"").Groups[1].Value;
+    }
+
+    public bool Desabilitado(string id) => Regex.IsMatch(Html, $"disabled=\"disabled\" id=\"ctl00_MainContent_{id}\"");
+
     private string Send(HttpRequestMessage request)
     {
         using var response = client.Send(request);

@@ -25,7 +25,7 @@ public class LoginTests : IClassFixture<WebPedidosApp>
     public void UserOfEachProfileLogsIn(string usuario, string senha, string boasVindas)
     {
         var browser = new Browser(app.BaseUri, followRedirects: false);
-        LogIn(browser, usuario, senha);
+        browser.LogIn(usuario, senha);
         Assert.Equal(HttpStatusCode.Found, browser.Status);
         Assert.Equal("/Security/Principal.aspx", browser.Url.AbsolutePath);
         browser.Get("Security/Erro.aspx");
@@ -38,13 +38,7 @@ public class LoginTests : IClassFixture<WebPedidosApp>
     public void WrongPasswordOrInactiveUserGetsTheAlert(string usuario, string senha)
     {
         var browser = app.NewBrowser();
-        LogIn(browser, usuario, senha);
+        browser.LogIn(usuario, senha);
         Assert.Contains("alert('Usuário ou Senha Inválido!')", browser.Html);
-    }
-
-    private static void LogIn(Browser browser, string usuario, string senha)
-    {
-        browser.Get("Login.aspx");
-        browser.Post(new() { ["txtUsuario"] = usuario, ["txtSenha"] = senha, ["btnAutenticar"] = "Entrar" });
     }
 }

@@ -660,8 +660,8 @@ namespace WebPedidos
                 }
                 else if (OpcCnpj.Checked)
                 {
-                    StrSql.Append(" And C.Cnpj Like '" + String.Format("{0:000000}", Convert.ToDouble(TxtConteudo.Text)) + "%'");
-                    StrSql.Append(" And C.Cpf Like '" + String.Format("{0:000000}", Convert.ToDouble(TxtConteudo.Text)) + "%'");
+                    StrSql.Append(" And (C.Cnpj Like '" + String.Format("{0:000000}", Convert.ToDouble(TxtConteudo.Text)) + "%'");
+                    StrSql.Append(" Or C.Cpf Like '" + String.Format("{0:000000}", Convert.ToDouble(TxtConteudo.Text)) + "%')");
                 }
             }
             catch

@@ -1,0 +1,47 @@
+using System.Text.RegularExpressions;
+using static WebPedidos.Tests.Browser;
+
+namespace WebPedidos.Tests;
+
+// Order steps the tests share, done as a user does them on Principal.aspx and Pedidos.aspx.
+public static class Pedido
+{
+    public const string PedidoDoErp = "000000000001";   // invoiced 40 days ago (ErpDados.sql), with one item of 240,00
+
+    public static string Novo(Browser browser, string cliente, string seuPedido)
+    {
+        browser.Get("Security/Principal.aspx");
+        browser.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
+        browser.Post(new() { [Campo("DropDownList_Cli")] = cliente }, Campo("DropDownList_Cli"));
+        browser.Post(new() { [Campo("TextBox_SeuPedido")] = seuPedido, [Campo("Button_Edit")] = "Salvar" });
+        return browser.Valor("TextBox_NumPed_Web");
+    }
+
+    public static void Pesquisar(Browser browser, DateTime inicio, DateTime fim)
+    {
+        browser.Get("Security/Principal.aspx");
+        browser.Post(new()
+        {
+            [Campo("TxtDataIni")] = inicio.ToString("dd/MM/yyyy"),
+            [Campo("TxtDataFim")] = fim.ToString("dd/MM/yyyy"),
+            [Campo("Button_Pesquisar")] = "Pesquisar",
+        });
+    }
+
+    // Clicks the select link of the row that shows the order in a grid of the page.
+    public static void Abrir(Browser browser, string grid, string numero)
+    {
+        var linha = Regex.Match(browser.Html, $"Select\\$(\\d+)&#39;\\)\">[^<]*</a></td><td>{numero}</td>");
+        Assert.True(linha.Success, $"order {numero} is not in {grid}");
+        browser.Post(new(), Campo(grid), "Select$" + linha.Groups[1].Value);
+    }
+
+    // Repeats the ERP's invoiced order: a new order of today with its item.
+    public static string RepetirPedidoDoErp(Browser browser)
+    {
+        Pesquisar(browser, DateTime.Today.AddDays(-45), DateTime.Today);
+        Abrir(browser, "GridViewPedidos", PedidoDoErp);
+        browser.Post(new(), Campo("LbtnRepetirPed"));
+        return browser.Valor("TextBox_NumPed_Web");
+    }
+}
