@@ -105,6 +105,7 @@ public sealed class Database
     private static object Convert(object value, Column column)
     {
         if (value is DBNull) return value;
+        if (column.Type == ColumnType.Int && value is "") value = 0L;   // SQL Server reads '' as 0 in an int column
         try
         {
             return column.Type switch

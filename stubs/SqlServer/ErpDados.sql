@@ -24,7 +24,7 @@ INSERT INTO Web_ListaPreco VALUES ('LP02', 'LISTA ATACADO');
 INSERT INTO Web_Modelo VALUES ('PV', 'PEDIDO VAREJO', 'LP01');
 INSERT INTO Web_Modelo VALUES ('PA', 'PEDIDO ATACADO', 'LP02');
 INSERT INTO Web_TipVenda VALUES ('V1', 'VENDA NORMAL', 0);
-INSERT INTO Web_TipVenda VALUES ('V2', 'VENDA PROMOCIONAL', 10);
+INSERT INTO Web_TipVenda VALUES ('V2', 'VENDA PROMOCIONAL', 5);
 INSERT INTO Web_FamiliaItem VALUES ('AN', 'ANEIS');
 INSERT INTO Web_FamiliaItem VALUES ('BR', 'BRINCOS');
 INSERT INTO Web_Banhos VALUES ('OU', 'OURO');
@@ -32,10 +32,16 @@ INSERT INTO Web_Banhos VALUES ('PR', 'PRATA');
 INSERT INTO Web_Acabamentos VALUES ('PO', 'POLIDO');
 INSERT INTO Web_Acabamentos VALUES ('FO', 'FOSCO');
 
-INSERT INTO Web_Produtos VALUES ('AN1001', 'ANEL SOLITARIO', 120.00, 10.00, 'Imagens/AN1001.jpg', 'AN');
-INSERT INTO Web_Produtos VALUES ('AN1002', 'ANEL APARADOR', 80.00, 10.00, 'Imagens/AN1002.jpg', 'AN');
-INSERT INTO Web_Produtos VALUES ('BR2001', 'BRINCO ARGOLA', 60.00, 5.00, 'Imagens/BR2001.jpg', 'BR');
+INSERT INTO Web_Produtos VALUES ('AN1001', 'ANEL SOLITARIO', 120.00, 10.00, '~/Imagens/AN1001.jpg', 'AN');
+INSERT INTO Web_Produtos VALUES ('AN1002', 'ANEL APARADOR', 80.00, 10.00, '~/Imagens/AN1002.jpg', 'AN');
+INSERT INTO Web_Produtos VALUES ('BR2001', 'BRINCO ARGOLA', 60.00, 5.00, '~/Imagens/BR2001.jpg', 'BR');
 INSERT INTO Web_Produtos VALUES ('BR2002', 'BRINCO GOTA', 45.00, 5.00, '', 'BR');
+INSERT INTO Web_Produtos VALUES ('AN1003', 'ANEL FORMATURA', 150.00, 10.00, '', 'AN');
+INSERT INTO Web_Produtos VALUES ('AN1004', 'ANEL ALIANCA', 200.00, 10.00, '', 'AN');
+INSERT INTO Web_Produtos VALUES ('AN1005', 'ANEL INFANTIL', 40.00, 10.00, '', 'AN');
+INSERT INTO Web_Produtos VALUES ('BR2003', 'BRINCO PRESSAO', 30.00, 10.00, '', 'BR');
+INSERT INTO Web_Produtos VALUES ('BR2004', 'BRINCO PEROLA', 55.00, 10.00, '', 'BR');
+INSERT INTO Web_Produtos VALUES ('BR2005', 'BRINCO CRAVEJADO', 90.00, 10.00, '', 'BR');
 INSERT INTO Web_ReferenciaProduto VALUES ('AN1001OUPO14', 'AN1001', 'PRIMAVERA', 'OU', 'PO', '14', 0);
 INSERT INTO Web_ReferenciaProduto VALUES ('AN1001OUPO16', 'AN1001', 'PRIMAVERA', 'OU', 'PO', '16', 0);
 INSERT INTO Web_ReferenciaProduto VALUES ('AN1001PRFO14', 'AN1001', 'PRIMAVERA', 'PR', 'FO', '14', 0);
@@ -43,6 +49,12 @@ INSERT INTO Web_ReferenciaProduto VALUES ('AN1002OUPO16', 'AN1002', 'PRIMAVERA',
 INSERT INTO Web_ReferenciaProduto VALUES ('BR2001OUPO00', 'BR2001', 'VERAO', 'OU', 'PO', '0', 0);
 INSERT INTO Web_ReferenciaProduto VALUES ('BR2001PRPO00', 'BR2001', 'VERAO', 'PR', 'PO', '0', 1);
 INSERT INTO Web_ReferenciaProduto VALUES ('BR2002OUFO00', 'BR2002', 'VERAO', 'OU', 'FO', '0', 0);
+INSERT INTO Web_ReferenciaProduto VALUES ('AN1003OUPO00', 'AN1003', 'INVERNO', 'OU', 'PO', '0', 0);
+INSERT INTO Web_ReferenciaProduto VALUES ('AN1004OUPO00', 'AN1004', 'INVERNO', 'OU', 'PO', '0', 0);
+INSERT INTO Web_ReferenciaProduto VALUES ('AN1005OUPO00', 'AN1005', 'INVERNO', 'OU', 'PO', '0', 0);
+INSERT INTO Web_ReferenciaProduto VALUES ('BR2003OUPO00', 'BR2003', 'INVERNO', 'OU', 'PO', '0', 0);
+INSERT INTO Web_ReferenciaProduto VALUES ('BR2004OUPO00', 'BR2004', 'INVERNO', 'OU', 'PO', '0', 0);
+INSERT INTO Web_ReferenciaProduto VALUES ('BR2005OUPO00', 'BR2005', 'INVERNO', 'OU', 'PO', '0', 0);
 INSERT INTO Web_Produto_ListaPreco VALUES ('LP01', 'AN1001', 120.00);
 INSERT INTO Web_Produto_ListaPreco VALUES ('LP01', 'AN1002', 80.00);
 INSERT INTO Web_Produto_ListaPreco VALUES ('LP01', 'BR2001', 60.00);
@@ -51,13 +63,19 @@ INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'AN1001', 100.00);
 INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'AN1002', 70.00);
 INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'BR2001', 50.00);
 INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'BR2002', 38.00);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'AN1003', 150.00);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'AN1004', 200.00);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'AN1005', 40.00);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'BR2003', 30.00);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'BR2004', 55.00);
+INSERT INTO Web_Produto_ListaPreco VALUES ('LP02', 'BR2005', 90.00);
 
 INSERT INTO Web_Cliente VALUES ('000101', '000101', 'JOALHERIA BRILHO LTDA', 'BRILHO', 'RITA', '(51) 3333-1010', '', 'RUA DOS ANDRADAS, 100', 'CENTRO',
     '90020-000', '4314902', 'RS', '01', 'J', '11222333000181', NULL, '096/1234567', NULL, '', '', '', '2005-03-15 00:00:00', 'compras@brilho.local', '',
-    'I', 1, 'joao', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0002', 'PV', 'V1', '000001');
+    'I', 1, 'joao', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0002', 'PA', 'V2', '000001');
 INSERT INTO Web_Cliente VALUES ('000102', '000102', 'OTICA VISAO CLARA LTDA', 'VISAO CLARA', 'MARCOS', '(51) 3333-2020', '', 'AV. IPIRANGA, 2000', 'AZENHA',
     '90160-090', '4314902', 'RS', '02', 'J', '22333444000105', NULL, '096/7654321', NULL, '', '', '', '2010-08-01 00:00:00', 'compras@visaoclara.local', '',
-    'I', 1, 'joao', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0003', 'PA', 'V2', '000001');
+    'I', 1, 'joao', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0003', 'PV', 'V1', '000001');
 INSERT INTO Web_Cliente VALUES ('000103', '000103', 'ANA PAULA SOUZA', 'ANA PAULA', 'ANA', '(51) 99999-3030', '', 'RUA DA REPUBLICA, 30', 'CIDADE BAIXA',
     '90050-320', '4314902', 'RS', '03', 'F', NULL, '12345678909', NULL, '1234567890', '', '', '', '1985-11-20 00:00:00', 'ana@cliente.local', '',
     'I', 1, 'joao', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0001', 'PV', 'V1', '000001');

@@ -44,4 +44,22 @@ public static class Pedido
         browser.Post(new(), Campo("LbtnRepetirPed"));
         return browser.Valor("TextBox_NumPed_Web");
     }
+
+    // A new order of the customer, then its items page.
+    public static string NovoComItens(Browser browser, string cliente)
+    {
+        string numero = Novo(browser, cliente, "PC-ITENS");
+        browser.Post(new() { [Campo("Button_Itens")] = "Itens" });
+        return numero;
+    }
+
+    public static string Grade(int linha) => $"GridView_Grade$ctl{linha + 2:00}$TextBox_Grade";
+
+    // Quick entry: a size code and its quantity saved as an item.
+    public static void DigitacaoRapida(Browser browser, string codigo, string quantidade)
+    {
+        browser.Post(new() { [Campo("CheckBox_DigRapida")] = "on" }, Campo("CheckBox_DigRapida"));
+        browser.Post(new() { [Campo("CheckBox_DigRapida")] = "on", [Campo("TextBox_CodProd")] = codigo }, Campo("TextBox_CodProd"));
+        browser.Post(new() { [Campo("CheckBox_DigRapida")] = "on", [Campo("TextBox_Qtde")] = quantidade, [Campo("Btn_SalvarItem")] = "Salvar Item" });
+    }
 }

@@ -27,14 +27,10 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
         var browser = Representante();
         browser.Get("Security/Principal.aspx");
         browser.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
-        browser.Post(new() { [Campo("DropDownList_Cli")] = "000102" }, Campo("DropDownList_Cli"));
+        browser.Post(new() { [Campo("DropDownList_Cli")] = "000101" }, Campo("DropDownList_Cli"));
         Assert.Equal("PA", browser.Selecionado("DDL_Modelo"));
         Assert.Equal("V2", browser.Selecionado("DDL_TipoVenda"));
-        Assert.Equal("0003", browser.Selecionado("DropDownList_Condicao"));
-
-        browser.Get("Security/Principal.aspx");
-        browser.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
-        browser.Post(new() { [Campo("DropDownList_Cli")] = "000101" }, Campo("DropDownList_Cli"));
+        Assert.Equal("0002", browser.Selecionado("DropDownList_Condicao"));
         browser.Post(new() { [Campo("Button_Edit")] = "Salvar" });
         Assert.Contains("Informe o número do pedido do cliente.", browser.Html);
         Assert.Equal("", browser.Valor("TextBox_NumPed_Web"));

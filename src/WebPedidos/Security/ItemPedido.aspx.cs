@@ -957,7 +957,7 @@ namespace WebPedidos
             {
                 if (Convert.ToBoolean(Session["Gerais.DitacaoRapida"]) == true)
                 {
-                    StrSql.Append("Select Sum(Qtd) as Quantidade From Web_ListaPV Where NumPed_Web = '" + TrataAspas(TextBox_NumPed.Text) + "' And ItemPed <> '0'");
+                    StrSql.Append("Select Sum(Qtd) as Quantidade From Web_ListaPV Where NumPed_Web = '" + TrataAspas(TextBox_NumPed.Text) + "' And ItemPed <> '00' And CodProd in (Select Produto From Web_ReferenciaProduto Where Referencia = '" + TrataAspas(Session["TabItemPed.Referencia"].ToString()) + "')");
                     DataSet retorno = comandosql.RetornaDataSet(StrSql.ToString());
                     if (retorno != null && retorno.Tables[0].Rows.Count > 0)
                     {
@@ -1398,7 +1398,7 @@ namespace WebPedidos
                     foreach (DataRow Resultado in Retorno.Tables[0].Rows)
                     {
                         StrSql.Clear();
-                        StrSql.Append("Delete From Web_ListaPV Where NumPed_Web = '" + TrataAspas(TextBox_NumPed.Text) + "' and CodProd = '" + TrataAspas(Convert.ToString(Resultado["CodigoProduto"])) + "'");
+                        StrSql.Append("Delete From Web_ListaPV Where NumPed_Web = '" + TrataAspas(TextBox_NumPed.Text) + "' and (CodProd = '" + TrataAspas(Convert.ToString(Resultado["CodigoProduto"])) + "' or CodProd in (Select Produto From Web_ReferenciaProduto Where Referencia = '" + TrataAspas(Convert.ToString(Resultado["CodigoProduto"])) + "'))");
                         comandosql.ExecutaComandoSQL(StrSql.ToString());
                         StrSql.Clear();
                         StrSql.Append("Delete From Web_ItemPed Where NumPed_Web = '" + TrataAspas(TextBox_NumPed.Text) + "' and ItemPed = '" + TrataAspas(Item) + "'");
@@ -1592,7 +1592,7 @@ namespace WebPedidos
                 }
             }
             int tamanho = imagem.Length;
-            if (tamanho < 4 || imagem.Substring(tamanho - 4, 3) != "jpg")
+            if (tamanho < 4 || imagem.Substring(tamanho - 3, 3) != "jpg")
             {
                 imagem = "~\\Imagens\\SemImagem.jpg";
             }
