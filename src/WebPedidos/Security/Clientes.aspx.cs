@@ -526,7 +526,7 @@ namespace WebPedidos
             string cpf = TextBox_CPF.Text;
             try
             {
-                TextBox_CPF.Text = String.Format(@"{0:000/.000/.000/-00}", Convert.ToDouble(cpf));
+                TextBox_CPF.Text = String.Format(@"{0:000\.000\.000\-00}", Convert.ToDouble(cpf));
             }
             catch
             { }
