@@ -96,3 +96,6 @@ INSERT INTO Web_Pedido VALUES ('000000000001', '500001', '900001', 'V1', 'PV', '
     240.00, 240.00, 'PEDIDO FATURADO PELO ERP', 0, '01', 'RITA', 1, 0, 0, 0);
 INSERT INTO Web_ItemPed VALUES ('000000000001', '500001', '900001', '01', 'AN1001', '', 2, 120.00, 120.00, 0, 240.00, 0, 240.00, 'LP01', 0);
 INSERT INTO Web_ListaPV VALUES ('000000000001', '500001', '900001', '', '01', 'AN1001OUPO14', 2);
+
+INSERT INTO Web_Mensagem VALUES ('admin', DATEADD(d, -20, GETDATE()), 'maria', 'Campanha de novembro', 'Metas da campanha.', 1, NULL, '', '');
+INSERT INTO Web_Mensagem VALUES ('admin', DATEADD(d, -40, GETDATE()), 'maria', 'Boas-vindas', 'Bem-vinda ao WebPedidos.', 1, NULL, '', '');

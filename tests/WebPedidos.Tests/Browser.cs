@@ -11,6 +11,8 @@ public sealed class Browser
     public Uri Url { get; private set; }
     public string Html { get; private set; } = "";
     public HttpStatusCode Status { get; private set; }
+    public byte[] Conteudo { get; private set; }
+    public string Tipo { get; private set; }
 
     public Browser(Uri baseUri, bool followRedirects = true)
     {
@@ -22,7 +24,9 @@ public sealed class Browser
     public string Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(baseUri, path)));
 
     // Posts the current page back, as a click on a button (its name in fields) or a __doPostBack(eventTarget, eventArgument).
-    public string Post(Dictionary<string, string> fields, string eventTarget = "", string eventArgument = "")
+    // files: the page's file inputs, each with a file name and its bytes (an empty name for no file), sent as a browser does.
+    public string Post(Dictionary<string, string> fields, string eventTarget = "", string eventArgument = "",
+        Dictionary<string, (string nome, byte[] conteudo)> files = null)
     {
         var form = new Dictionary<string, string>();
         foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
@@ -30,7 +34,16 @@ public sealed class Browser
         form["__EVENTTARGET"] = eventTarget;
         form["__EVENTARGUMENT"] = eventArgument;
         foreach (var field in fields) form[field.Key] = field.Value;
-        return Send(new HttpRequestMessage(HttpMethod.Post, Url) { Content = new FormUrlEncodedContent(form) });
+        if (files == null) return Send(new HttpRequestMessage(HttpMethod.Post, Url) { Content = new FormUrlEncodedContent(form) });
+        var multipart = new MultipartFormDataContent();
+        foreach (var field in form) multipart.Add(new StringContent(field.Value), field.Key);
+        foreach (var file in files)
+        {
+            var part = new ByteArrayContent(file.Value.conteudo);
+            part.Headers.ContentDisposition = new("form-data") { Name = $"\"{file.Key}\"", FileName = $"\"{file.Value.nome}\"" };
+            multipart.Add(part);
+        }
+        return Send(new HttpRequestMessage(HttpMethod.Post, Url) { Content = multipart });
     }
 
     public void LogIn(string usuario, string senha)
@@ -65,7 +78,9 @@ public sealed class Browser
         Url = response.RequestMessage.RequestUri;
         Status = response.StatusCode;
         if (response.Headers.Location != null) Url = new Uri(Url, response.Headers.Location);
-        Html = response.Content.ReadAsStringAsync().Result;
+        Conteudo = response.Content.ReadAsByteArrayAsync().Result;
+        Tipo = response.Content.Headers.ContentType?.MediaType;
+        Html = System.Text.Encoding.UTF8.GetString(Conteudo);
         return Html;
     }
 }

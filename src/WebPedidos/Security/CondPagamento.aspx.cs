@@ -262,7 +262,6 @@ namespace WebPedidos
             } 
             catch (System.Threading.ThreadAbortException)
             {
-                System.Threading.Thread.ResetAbort();
 
             }
             return vRetorno;

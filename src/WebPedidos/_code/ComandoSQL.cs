@@ -776,7 +776,7 @@ namespace WebPedidos
                 string Mime = Path.GetExtension(Anexo.PostedFile.FileName).ToLower();
 
                 string Mime2 = Mime;
-                byte[] Arquivo = new byte[Anexo.PostedFile.InputStream.Length + 1];
+                byte[] Arquivo = new byte[Anexo.PostedFile.InputStream.Length];
                 string nomeArquivo = Anexo.FileName;
 
                 Anexo.PostedFile.InputStream.Read(Arquivo, 0, Arquivo.Length);
