@@ -46,6 +46,9 @@ public sealed class Browser
         return Send(new HttpRequestMessage(HttpMethod.Post, Url) { Content = multipart });
     }
 
+    public string PostJson(string path, string json) =>
+        Send(new HttpRequestMessage(HttpMethod.Post, new Uri(baseUri, path)) { Content = new StringContent(json, System.Text.Encoding.UTF8, "application/json") });
+
     public void LogIn(string usuario, string senha)
     {
         Get("Login.aspx");
