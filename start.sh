@@ -1,6 +1,8 @@
 #!/usr/bin/env bash
 # Starts WebPedidos: the SQL Server stand-in on 127.0.0.1:1433 (a fresh database: schema + ERP sample rows),
-# then fastcgi-mono-server4 behind nginx, serving src/WebPedidos on 127.0.0.1:$WEB_PORT.
+# the SMTP server (Debian's aiosmtpd) on 127.0.0.1:2525 as Web_Email names it, printing each mail it receives or,
+# with SMTP_MAILDIR set, keeping them in that Maildir, then fastcgi-mono-server4 behind nginx, serving src/WebPedidos
+# on 127.0.0.1:$WEB_PORT.
 # Ctrl-C (or SIGTERM) stops every server it started.
 set -eu
 here=$(cd "$(dirname "$0")" && pwd)
@@ -33,7 +35,7 @@ http {
   server {
     listen 127.0.0.1:$WEB_PORT;
     root $root;
-    location ~* ^/(bin|obj|App_Data)(/|$) { deny all; }
+    location ~* ^/(bin|obj|App_Data|Anexos)(/|$) { deny all; }
     location / {
       fastcgi_pass 127.0.0.1:$FASTCGI_PORT;
       include /etc/nginx/fastcgi_params;
@@ -51,6 +53,13 @@ until (echo > /dev/tcp/127.0.0.1/1433) 2>/dev/null; do
   kill -0 "${pids[0]}" 2>/dev/null || exit 1
   sleep 0.2
 done
+
+if [ -n "${SMTP_MAILDIR:-}" ]; then
+  /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox "$SMTP_MAILDIR" &
+else
+  /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 &
+fi
+pids+=($!)
 
 TMPDIR="$run/tmp" fastcgi-mono-server4 --applications=/:"$root" --socket=tcp:127.0.0.1:$FASTCGI_PORT --printlog &
 pids+=($!)

@@ -8,16 +8,21 @@ namespace WebPedidos.Tests;
 public sealed class WebPedidosApp : IDisposable
 {
     public Uri BaseUri { get; }
+    public string Raiz { get; }
+    public string Correio { get; } = Directory.CreateTempSubdirectory("correio").FullName;   // Maildir of the SMTP server
     private readonly Process process;
 
     public WebPedidosApp()
     {
         string root = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "start.sh"))) root = Path.GetDirectoryName(root);
+        Raiz = root;
+        foreach (string pasta in new[] { "new", "cur", "tmp" }) Directory.CreateDirectory(Path.Combine(Correio, pasta));
         int webPort = FreePort();
         var info = new ProcessStartInfo("bash", Path.Combine(root, "start.sh")) { WorkingDirectory = root };
         info.Environment["WEB_PORT"] = webPort.ToString();
         info.Environment["FASTCGI_PORT"] = FreePort().ToString();
+        info.Environment["SMTP_MAILDIR"] = Correio;
         process = Process.Start(info);
         BaseUri = new Uri($"http://127.0.0.1:{webPort}/");
         using var client = new HttpClient();
@@ -45,5 +50,6 @@ public sealed class WebPedidosApp : IDisposable
     {
         Process.Start("kill", $"-TERM {process.Id}").WaitForExit();
         if (!process.WaitForExit(15000)) process.Kill(true);
+        Directory.Delete(Correio, true);
     }
 }

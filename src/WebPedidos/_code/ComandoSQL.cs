@@ -876,7 +876,7 @@ namespace WebPedidos
                 System.Web.Mail.MailAttachment objAttachment = new System.Web.Mail.MailAttachment(Arquivo);
                 objMail.Attachments.Add(objAttachment);
 
-                System.Web.Mail.SmtpMail.SmtpServer = ConfigEmail.ServidorSmtp;
+                System.Web.Mail.SmtpMail.SmtpServer = System.Web.HttpContext.Current.Session["ConfigEmail.ServidorSmtp"].ToString();
 
                 try
                 {
