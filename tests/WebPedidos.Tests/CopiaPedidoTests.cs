@@ -10,7 +10,7 @@ public class CopiaPedidoTests : IClassFixture<WebPedidosApp>
     public CopiaPedidoTests(WebPedidosApp app) => this.app = app;
 
     // A finalized repetition of the ERP's order (item 01: 2 x AN1001 at 120,00), then the copy chosen on Pedidos.
-    private static string Copia(Browser browser, string opcao)
+    public static string Copia(Browser browser, string opcao)
     {
         string numero = Pedido.RepetirPedidoDoErp(browser);
         browser.Post(new() { [Campo("Button_Finalizar")] = "Finalizar" });

@@ -6,7 +6,7 @@ namespace WebPedidos.Tests;
 // A mail the SMTP server kept in its Maildir: the headers the tests read and the PDF attached.
 public sealed class Mensagem
 {
-    public string Para, Copia, Assunto;
+    public string De, Para, Copia, Assunto;
     public byte[] Pdf;
 
     public static List<Mensagem> Ler(string maildir) =>
@@ -21,7 +21,7 @@ public sealed class Mensagem
         var pdf = Regex.Match(texto, "Content-Type: application/pdf.*?\r?\n\r?\n(.*?)\r?\n\r?\n", RegexOptions.Singleline);
         return new Mensagem
         {
-            Para = Cabecalho("To"), Copia = Cabecalho("Bcc"), Assunto = assunto,
+            De = Cabecalho("From"), Para = Cabecalho("To"), Copia = Cabecalho("Bcc"), Assunto = assunto,
             Pdf = pdf.Success ? Convert.FromBase64String(Regex.Replace(pdf.Groups[1].Value, "\\s", "")) : null,
         };
     }
