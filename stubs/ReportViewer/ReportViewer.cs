@@ -17,11 +17,10 @@ using System.Xml.Linq;
 
 namespace Microsoft.Reporting.WebForms
 {
-    public enum ProcessingMode { Local, Remote }
+    public enum ProcessingMode { Local }
 
     public class Warning
     {
-        public string Message { get; set; }
     }
 
     public class ReportDataSource

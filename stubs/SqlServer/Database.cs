@@ -6,7 +6,7 @@ using Microsoft.Data.Sqlite;
 
 namespace SqlServerStandIn;
 
-public enum ColumnType { Int, Bit, Decimal, Double, DateTime, String, Binary }
+public enum ColumnType { Int, Bit, Decimal, DateTime, String, Binary }
 
 public sealed class Column
 {
@@ -89,9 +89,8 @@ public sealed class Database
         if (t.StartsWith("real_decimal_")) { column.Type = ColumnType.Decimal; column.Scale = byte.Parse(t.Split('_')[3]); }
         else if (t == "bit") column.Type = ColumnType.Bit;
         else if (t.Contains("int")) { column.Type = ColumnType.Int; column.Size = t switch { "tinyint" => 1, "smallint" => 2, "bigint" => 8, _ => 4 }; }
-        else if (t is "float" or "real") column.Type = ColumnType.Double;
         else if (t.Contains("date")) column.Type = ColumnType.DateTime;
-        else if (t.Contains("binary") || t == "image") column.Type = ColumnType.Binary;
+        else if (t.Contains("binary")) column.Type = ColumnType.Binary;
         return column;
     }
 
@@ -119,7 +118,6 @@ public sealed class Database
                 },
                 ColumnType.Bit => System.Convert.ToInt64(value, CultureInfo.InvariantCulture) != 0,
                 ColumnType.Decimal => Math.Round(System.Convert.ToDecimal(value, CultureInfo.InvariantCulture), column.Scale),
-                ColumnType.Double => System.Convert.ToDouble(value, CultureInfo.InvariantCulture),
                 ColumnType.DateTime => DateTime.Parse((string)value, CultureInfo.InvariantCulture),
                 ColumnType.Binary => (byte[])value,
                 _ => value is byte[] ? value : System.Convert.ToString(value, CultureInfo.InvariantCulture),

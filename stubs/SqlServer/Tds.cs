@@ -156,18 +156,18 @@ public sealed class TdsSession
         byte type = r.ReadByte();
         switch (type)
         {
-            case 0xE7: case 0xA7: case 0xA5: case 0xAD: case 0xEF: case 0xAF:
+            case 0xE7: case 0xA7: case 0xA5:
                 ushort max = r.ReadUInt16();
-                if (type != 0xA5 && type != 0xAD) r.ReadBytes(5);
+                if (type != 0xA5) r.ReadBytes(5);
                 byte[] bytes = max == 0xFFFF ? ReadPlp(r) : ReadShortBytes(r);
                 if (bytes == null) return DBNull.Value;
                 return type switch
                 {
-                    0xE7 or 0xEF => Encoding.Unicode.GetString(bytes),
-                    0xA7 or 0xAF => Encoding.Latin1.GetString(bytes),
+                    0xE7 => Encoding.Unicode.GetString(bytes),
+                    0xA7 => Encoding.Latin1.GetString(bytes),
                     _ => bytes,
                 };
-            case 0x26: case 0x68: case 0x6D: case 0x6F:
+            case 0x26: case 0x68: case 0x6D:
                 r.ReadByte();
                 int length = r.ReadByte();
                 if (length == 0) return DBNull.Value;
@@ -176,7 +176,6 @@ public sealed class TdsSession
                 {
                     0x68 => v[0] != 0,
                     0x6D => length == 4 ? BitConverter.ToSingle(v) : BitConverter.ToDouble(v),
-                    0x6F => new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(v)).AddMilliseconds(BitConverter.ToUInt32(v, 4) * 10 / 3.0),
                     _ => length switch { 1 => v[0], 2 => BitConverter.ToInt16(v), 4 => BitConverter.ToInt32(v), _ => (object)BitConverter.ToInt64(v) },
                 };
             case 0x6C: case 0x6A:
@@ -244,7 +243,6 @@ public sealed class TdsSession
             {
                 case ColumnType.Int: w.Write((byte)0x26); w.Write((byte)c.Size); break;
                 case ColumnType.Bit: w.Write((byte)0x68); w.Write((byte)1); break;
-                case ColumnType.Double: w.Write((byte)0x6D); w.Write((byte)8); break;
                 case ColumnType.Decimal: w.Write((byte)0x6C); w.Write((byte)17); w.Write((byte)38); w.Write(c.Scale); break;
                 case ColumnType.DateTime: w.Write((byte)0x6F); w.Write((byte)8); break;
                 case ColumnType.Binary: w.Write((byte)0xA5); w.Write((ushort)0xFFFF); break;
@@ -271,7 +269,6 @@ public sealed class TdsSession
                     w.Write(BitConverter.GetBytes(n), 0, c.Size);
                     break;
                 case ColumnType.Bit: w.Write((byte)1); w.Write((bool)v ? (byte)1 : (byte)0); break;
-                case ColumnType.Double: w.Write((byte)8); w.Write((double)v); break;
                 case ColumnType.Decimal:
                     decimal d = (decimal)v;
                     var unscaled = new System.Numerics.BigInteger(Math.Abs(d) * (decimal)Math.Pow(10, c.Scale));

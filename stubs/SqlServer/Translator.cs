@@ -159,19 +159,13 @@ public static class Translator
                 string type = string.Concat(args[0]).Trim().ToLowerInvariant();
                 string style = args.Count > 2 ? Arg(2) : "";
                 string value = Arg(1);
-                if (type.StartsWith("datetime") || type == "date")
+                if (type.StartsWith("datetime"))
                     return style == "112"
                         ? $"(substr({value},1,4)||'-'||substr({value},5,2)||'-'||substr({value},7,2)||' 00:00:00')"
                         : value;
-                if (type.Contains("char"))
-                    return style switch
-                    {
-                        "111" => $"strftime('%Y/%m/%d', {value})",
-                        "112" => type.Contains("(6)") ? $"strftime('%Y%m', {value})" : $"strftime('%Y%m%d', {value})",
-                        "103" => $"strftime('%d/%m/%Y', {value})",
-                        _ => $"cast({value} as text)",
-                    };
-                return type.Contains("int") ? $"cast({value} as integer)" : $"cast({value} as real)";
+                if (style == "111") return $"strftime('%Y/%m/%d', {value})";
+                if (style == "112") return type.Contains("(6)") ? $"strftime('%Y%m', {value})" : $"strftime('%Y%m%d', {value})";
+                break;
         }
         return null;
     }
@@ -179,9 +173,6 @@ public static class Translator
     private static string Unit(string unit) => unit.ToLowerInvariant() switch
     {
         "mm" or "m" or "month" => "months",
-        "yy" or "yyyy" or "year" => "years",
-        "hh" or "hour" => "hours",
-        "mi" or "n" or "minute" => "minutes",
         "s" or "ss" or "second" => "seconds",
         _ => "days",
     };
@@ -204,7 +195,6 @@ public static class Translator
             return date.ToString(DateFormat, CultureInfo.InvariantCulture);
         return value switch
         {
-            DateTime d => d.ToString(DateFormat, CultureInfo.InvariantCulture),
             bool b => b ? 1 : 0,
             decimal m => (double)m,
             _ => value,

@@ -8,13 +8,6 @@ public class AdministracaoTests : IClassFixture<WebPedidosApp>
 
     public AdministracaoTests(WebPedidosApp app) => this.app = app;
 
-    private Browser Usuario(string usuario, string senha)
-    {
-        var browser = app.NewBrowser();
-        browser.LogIn(usuario, senha);
-        return browser;
-    }
-
     [Theory]
     [InlineData("tab1", "UsuarioEmail.aspx")]
     [InlineData("tab2", "SenhaUsuario.aspx")]
@@ -22,7 +15,7 @@ public class AdministracaoTests : IClassFixture<WebPedidosApp>
     [InlineData("tab4", "Email.aspx")]
     public void AdministratorTabsLeadToTheirPages(string aba, string pagina)
     {
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/Administrador.aspx");
         admin.Post(new(), Campo(aba));
         Assert.Equal("/Security/" + pagina, admin.Url.AbsolutePath);
@@ -34,7 +27,7 @@ public class AdministracaoTests : IClassFixture<WebPedidosApp>
     [InlineData("tab4")]
     public void RepresentativeIsToldHeIsNotAdministrator(string aba)
     {
-        var joao = Usuario("joao", "joao123");
+        var joao = app.Entrar("joao", "joao123");
         joao.Get("Security/Administrador.aspx");
         joao.Post(new(), Campo(aba));
         Assert.EndsWith("/Security/Administrador.aspx", joao.Url.AbsolutePath);
@@ -50,13 +43,13 @@ public class AdministracaoTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void NewUserLogsInWithHisProfileAndRepresentative()
     {
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/UsuarioEmail.aspx");
         admin.Post(NovoUsuario("carla", "Carla Mendes", "carla123"));
         Assert.Equal("", admin.Valor("TxtUsuario"));
         Assert.Equal("", admin.Valor("TxtNome"));
 
-        var carla = Usuario("carla", "carla123");
+        var carla = app.Entrar("carla", "carla123");
         Assert.Contains("Bem Vindo (Carla Mende) LogOff", carla.Html);
         carla.Get("Security/Titulos.aspx");
         Assert.Contains("<option value=\"000201\">PRESENTES CURITIBA ME</option>", carla.Html);
@@ -69,31 +62,31 @@ public class AdministracaoTests : IClassFixture<WebPedidosApp>
     [InlineData("semsenha", "Sem Senha", "")]
     public void MissingNameLoginOrPasswordSavesNothing(string usuario, string nome, string senha)
     {
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/UsuarioEmail.aspx");
         admin.Post(NovoUsuario(usuario, nome, senha));
         Assert.Equal(usuario, admin.Valor("TxtUsuario"));
-        var novo = Usuario(usuario, senha);
+        var novo = app.Entrar(usuario, senha);
         Assert.Contains("alert('Usuário ou Senha Inválido!')", novo.Html);
     }
 
     [Fact]
     public void InformativeMessageIsShownEditedAndSaved()
     {
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         Assert.Contains("Bem-vindo ao WebPedidos.", admin.Html);
         admin.Get("Security/Informativo.aspx");
         Assert.Equal("Bem-vindo ao WebPedidos.", admin.Valor("TxtMensagem"));
         admin.Post(new() { [Campo("TxtMensagem")] = "Campanha de Natal até o dia 20.", [Campo("btnSalvar")] = "Salvar" });
         Assert.EndsWith("/Security/Principal.aspx", admin.Url.AbsolutePath);
         Assert.Contains("Campanha de Natal até o dia 20.", System.Net.WebUtility.HtmlDecode(admin.Html));
-        Assert.Contains("Campanha de Natal até o dia 20.", System.Net.WebUtility.HtmlDecode(Usuario("joao", "joao123").Html));
+        Assert.Contains("Campanha de Natal até o dia 20.", System.Net.WebUtility.HtmlDecode(app.Entrar("joao", "joao123").Html));
     }
 
     [Fact]
     public void SmtpSettingsShowTheRowAndTheSavedOnesAreUsed()
     {
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/Email.aspx");
         Assert.Equal("127.0.0.1", admin.Valor("TxtServidor"));
         Assert.Equal("2525", admin.Valor("TxtPorta"));
@@ -102,7 +95,7 @@ public class AdministracaoTests : IClassFixture<WebPedidosApp>
         admin.Get("Security/Email.aspx");
         Assert.Equal("vendas@webpedidos.local", admin.Valor("TxtConta"));
 
-        string numero = CopiaPedidoTests.Copia(Usuario("joao", "joao123"), "rbrelat2");
+        string numero = CopiaPedidoTests.Copia(app.Entrar("joao", "joao123"), "rbrelat2");
         var mensagem = Assert.Single(Mensagem.Ler(app.Correio), m => m.Assunto.EndsWith(numero));
         Assert.Equal("<vendas@webpedidos.local>", mensagem.De);
     }

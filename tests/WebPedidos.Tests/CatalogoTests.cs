@@ -11,8 +11,7 @@ public class CatalogoTests : IClassFixture<WebPedidosApp>
 
     private Browser Familia(string familia, string referencia = "")
     {
-        var browser = app.NewBrowser();
-        browser.LogIn("joao", "joao123");
+        var browser = app.Entrar("joao", "joao123");
         browser.Get("Security/Catalogo.aspx");
         browser.Post(new() { [Campo("DropDownList_Catalogo")] = familia, [Campo("TxtReferencia")] = referencia, [Campo("Button_Pesquisa")] = "Pesquisar" });
         return browser;

@@ -11,8 +11,7 @@ public class ClientesTests : IClassFixture<WebPedidosApp>
 
     private Browser NovoCliente()
     {
-        var browser = app.NewBrowser();
-        browser.LogIn("joao", "joao123");
+        var browser = app.Entrar("joao", "joao123");
         browser.Get("Security/Clientes.aspx");
         browser.Post(new() { [Campo("BtnNovoCli")] = "Novo Cliente" });
         return browser;
@@ -48,14 +47,12 @@ public class ClientesTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void RepresentativeSeesHisCustomersAndTheAdministratorAll()
     {
-        var browser = app.NewBrowser();
-        browser.LogIn("joao", "joao123");
+        var browser = app.Entrar("joao", "joao123");
         browser.Get("Security/Clientes.aspx");
         Assert.Contains("<td>000101</td><td>JOALHERIA BRILHO LTDA</td><td>Importado</td><td>11222333000181</td><td>PORTO ALEGRE</td>", browser.Html);
         Assert.DoesNotContain("<td>000201</td>", browser.Html);
 
-        var admin = app.NewBrowser();
-        admin.LogIn("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/Clientes.aspx");
         Assert.Contains("<td>000201</td>", admin.Html);
         Assert.Contains("<td>000101</td>", admin.Html);
@@ -135,8 +132,7 @@ public class ClientesTests : IClassFixture<WebPedidosApp>
         Assert.False(chromium.Enviar("document.getElementById('ctl00_MainContent_Button_Salvar').click()"));
         Assert.Equal("visible", chromium.Evaluate("document.getElementById('ctl00_MainContent_RV_Razao').style.visibility"));
         Assert.Contains("Informe razão social.", chromium.Evaluate("document.getElementById('ctl00_MainContent_ClienteValidationSummary').innerText"));
-        var browser = app.NewBrowser();
-        browser.LogIn("joao", "joao123");
+        var browser = app.Entrar("joao", "joao123");
         browser.Get("Security/Clientes.aspx");
         Assert.DoesNotContain("39053344705", browser.Html);
     }

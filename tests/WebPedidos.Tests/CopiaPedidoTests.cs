@@ -25,8 +25,7 @@ public class CopiaPedidoTests : IClassFixture<WebPedidosApp>
     [InlineData("rbrelat1", "CopiaPedidoIpi", "PrVenda_Unitario_Liq")]
     public void CopyIsShownAndMailedAsPdf(string opcao, string pagina, string preco)
     {
-        var browser = app.NewBrowser();
-        browser.LogIn("joao", "joao123");
+        var browser = app.Entrar("joao", "joao123");
         string numero = Copia(browser, opcao);
         Assert.EndsWith($"/Security/{pagina}.aspx", browser.Url.AbsolutePath);
         Assert.Contains($"<td>{numero}</td>", browser.Html);
@@ -47,8 +46,7 @@ public class CopiaPedidoTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void MailFailureLandsOnErro()
     {
-        var admin = app.NewBrowser();
-        admin.LogIn("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/Email.aspx");
         Assert.Equal("2525", admin.Valor("TxtPorta"));
         admin.Post(new() { [Campo("TxtPorta")] = "1", [Campo("BtnSalvar")] = "Salvar" });

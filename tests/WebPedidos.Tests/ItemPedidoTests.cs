@@ -11,8 +11,7 @@ public class ItemPedidoTests : IClassFixture<WebPedidosApp>
 
     private Browser Itens(string cliente = "000101")
     {
-        var browser = app.NewBrowser();
-        browser.LogIn("joao", "joao123");
+        var browser = app.Entrar("joao", "joao123");
         Pedido.NovoComItens(browser, cliente);
         return browser;
     }

@@ -37,8 +37,7 @@ public class LoginTests : IClassFixture<WebPedidosApp>
     [InlineData("pedro", "pedro123")]
     public void WrongPasswordOrInactiveUserGetsTheAlert(string usuario, string senha)
     {
-        var browser = app.NewBrowser();
-        browser.LogIn(usuario, senha);
+        var browser = app.Entrar(usuario, senha);
         Assert.Contains("alert('Usuário ou Senha Inválido!')", browser.Html);
     }
 }

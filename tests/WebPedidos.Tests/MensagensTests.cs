@@ -10,13 +10,6 @@ public class MensagensTests : IClassFixture<WebPedidosApp>
 
     public MensagensTests(WebPedidosApp app) => this.app = app;
 
-    private Browser Usuario(string usuario, string senha)
-    {
-        var browser = app.NewBrowser();
-        browser.LogIn(usuario, senha);
-        return browser;
-    }
-
     private static void Enviar(Browser browser, string assunto, string texto, string usuario = "", string grupo = "Selecione",
         string anexo = "", byte[] conteudo = null)
     {
@@ -41,7 +34,7 @@ public class MensagensTests : IClassFixture<WebPedidosApp>
 
     private void CriarGrupo(string codigo, string descricao, params string[] usuarios)
     {
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/GeraMensagem.aspx");
         admin.Post(new(), Campo("Lbtn_Grupo"));
         Assert.EndsWith("/Security/Grupo.aspx", admin.Url.AbsolutePath);
@@ -57,10 +50,10 @@ public class MensagensTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void SendToAUserWithAndWithoutAttachment()
     {
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         Enviar(admin, "Tabela nova", "Segue a tabela.", usuario: "joao", anexo: "tabela.xls", conteudo: Planilha);
         Enviar(admin, "Reuniao", "Reunião na sexta.", usuario: "joao");
-        var joao = Usuario("joao", "joao123");
+        var joao = app.Entrar("joao", "joao123");
         joao.Get("Security/CondPagamento.aspx");
         Assert.Contains("admin Tabela nova>joao NAO Anexo.ico", Caixa(joao));
         Assert.Contains("admin Reuniao>joao NAO SemAnexo.ico", Caixa(joao));
@@ -69,10 +62,10 @@ public class MensagensTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void EmptySubjectOrTextSendsNothing()
     {
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         Enviar(admin, "", "Texto sem assunto.", usuario: "maria");
         Enviar(admin, "Assunto sem texto", "", usuario: "maria");
-        var maria = Usuario("maria", "maria123");
+        var maria = app.Entrar("maria", "maria123");
         maria.Get("Security/CondPagamento.aspx");
         maria.Post(new() { [Campo("DDL_Periodo")] = "Todas" }, Campo("DDL_Periodo"));
         Assert.Equal(new[] { "admin Campanha de novembro>maria SIM SemAnexo.ico", "admin Boas-vindas>maria SIM SemAnexo.ico" }, Caixa(maria));
@@ -81,7 +74,7 @@ public class MensagensTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void FindAUserByTheStartOfHisLoginAndPickHim()
     {
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/GeraMensagem.aspx");
         admin.Post(new() { [Campo("TextBox_usuario")] = "ma", [Campo("Btn_Pesquisar")] = "Pesquisar" });
         Assert.Contains("<td>maria</td><td>Maria Oliveira</td>", admin.Html);
@@ -95,7 +88,7 @@ public class MensagensTests : IClassFixture<WebPedidosApp>
     public void CreateAGroupAndPutUsersInIt()
     {
         CriarGrupo("VEND", "VENDEDORES", "joao", "maria");
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/GeraMensagem.aspx");
         Assert.Contains("<option value=\"VEND\">VENDEDORES</option>", admin.Html);
     }
@@ -104,10 +97,10 @@ public class MensagensTests : IClassFixture<WebPedidosApp>
     public void SendToAGroupReachesEachMemberOnce()
     {
         CriarGrupo("SUL", "EQUIPE SUL", "joao", "maria");
-        Enviar(Usuario("admin", "admin"), "Aviso da equipe", "Nova campanha.", grupo: "SUL");
+        Enviar(app.Entrar("admin", "admin"), "Aviso da equipe", "Nova campanha.", grupo: "SUL");
         foreach (var (usuario, senha) in new[] { ("joao", "joao123"), ("maria", "maria123") })
         {
-            var membro = Usuario(usuario, senha);
+            var membro = app.Entrar(usuario, senha);
             membro.Get("Security/CondPagamento.aspx");
             Assert.Single(Caixa(membro), linha => linha.StartsWith("admin Aviso da equipe>" + usuario));
         }
@@ -116,8 +109,8 @@ public class MensagensTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void ReceiverSeesItUnreadThenReadAndSenderSeesItSent()
     {
-        Enviar(Usuario("admin", "admin"), "Pedido urgente", "Ligar para o cliente.", usuario: "maria");
-        var maria = Usuario("maria", "maria123");
+        Enviar(app.Entrar("admin", "admin"), "Pedido urgente", "Ligar para o cliente.", usuario: "maria");
+        var maria = app.Entrar("maria", "maria123");
         maria.Get("Security/CondPagamento.aspx");
         Assert.Contains("admin Pedido urgente>maria NAO SemAnexo.ico", Caixa(maria));
         Abrir(maria, "Pedido urgente");
@@ -129,7 +122,7 @@ public class MensagensTests : IClassFixture<WebPedidosApp>
         maria.Get("Security/CondPagamento.aspx");
         Assert.Contains("admin Pedido urgente>maria SIM SemAnexo.ico", Caixa(maria));
 
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/CondPagamento.aspx");
         Assert.DoesNotContain(Caixa(admin), linha => linha.Contains("Pedido urgente"));
         admin.Post(new(), Campo("tab2"));
@@ -140,10 +133,10 @@ public class MensagensTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void UnreadOnly()
     {
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         Enviar(admin, "Primeira", "Um.", usuario: "joao");
         Enviar(admin, "Segunda", "Dois.", usuario: "joao");
-        var joao = Usuario("joao", "joao123");
+        var joao = app.Entrar("joao", "joao123");
         joao.Get("Security/CondPagamento.aspx");
         Abrir(joao, "Primeira");
         joao.Post(new() { [Campo("CheckBox_NaoLidas")] = "on" }, Campo("CheckBox_NaoLidas"));
@@ -158,7 +151,7 @@ public class MensagensTests : IClassFixture<WebPedidosApp>
     [InlineData("Todas", new[] { "Campanha de novembro", "Boas-vindas" })]
     public void PeriodFilter(string periodo, string[] assuntos)
     {
-        var maria = Usuario("maria", "maria123");
+        var maria = app.Entrar("maria", "maria123");
         maria.Get("Security/CondPagamento.aspx");
         maria.Post(new() { [Campo("DDL_Periodo")] = periodo }, Campo("DDL_Periodo"));
         var antigas = Caixa(maria).Select(l => Regex.Match(l, "^admin (.*)>").Groups[1].Value).Where(a => a is "Campanha de novembro" or "Boas-vindas");
@@ -168,8 +161,8 @@ public class MensagensTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void DownloadTheAttachmentByteForByte()
     {
-        Enviar(Usuario("admin", "admin"), "Planilha de precos", "Em anexo.", usuario: "maria", anexo: "precos.xls", conteudo: Planilha);
-        var maria = Usuario("maria", "maria123");
+        Enviar(app.Entrar("admin", "admin"), "Planilha de precos", "Em anexo.", usuario: "maria", anexo: "precos.xls", conteudo: Planilha);
+        var maria = app.Entrar("maria", "maria123");
         maria.Get("Security/CondPagamento.aspx");
         Abrir(maria, "Planilha de precos");
         maria.Post(new() { [Campo("ImbBtn_Anexo") + ".x"] = "1", [Campo("ImbBtn_Anexo") + ".y"] = "1" });

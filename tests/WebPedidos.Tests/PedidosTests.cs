@@ -8,13 +8,6 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
 
     public PedidosTests(WebPedidosApp app) => this.app = app;
 
-    private Browser Representante()
-    {
-        var browser = app.NewBrowser();
-        browser.LogIn("joao", "joao123");
-        return browser;
-    }
-
     private static void AbrirPedidoDeHoje(Browser browser, string numero)
     {
         browser.Get("Security/Principal.aspx");
@@ -24,7 +17,7 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void NewOrderNeedsTheCustomersOrderNumber()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         browser.Get("Security/Principal.aspx");
         browser.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
         browser.Post(new() { [Campo("DropDownList_Cli")] = "000101" }, Campo("DropDownList_Cli"));
@@ -46,7 +39,7 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void EditObservationAndCustomersOrderNumber()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         string numero = Pedido.Novo(browser, "000101", "PC-200");
         browser.Post(new() { [Campo("TextBox_Obs")] = "Entregar à tarde", [Campo("TextBox_SeuPedido")] = "PC-201", [Campo("Button_Edit")] = "Salvar" });
         AbrirPedidoDeHoje(browser, numero);
@@ -58,7 +51,7 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void FinalizeOnlyAnOrderWithItems()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         Pedido.Novo(browser, "000101", "PC-300");
         browser.Post(new() { [Campo("Button_Finalizar")] = "Finalizar" });
         Assert.DoesNotContain("lbtngerar", browser.Html);
@@ -73,7 +66,7 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void CopyLinksLeadToTheCopyPages()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         Pedido.RepetirPedidoDoErp(browser);
         browser.Post(new() { [Campo("Button_Finalizar")] = "Finalizar" });
         browser.Post(new() { [Campo("Relat")] = "rbrelat1" }, Campo("lbtngerar"));
@@ -88,7 +81,7 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void DeleteANewOrder()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         string numero = Pedido.Novo(browser, "000101", "PC-400");
         browser.Post(new() { [Campo("Button_ExcluirPed")] = "Excluir" });
         Assert.EndsWith("/Security/Principal.aspx", browser.Url.AbsolutePath);
@@ -98,7 +91,7 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void RepeatCopiesHeaderAndItems()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         string numero = Pedido.RepetirPedidoDoErp(browser);
         Assert.NotEqual(Pedido.PedidoDoErp, numero);
         Assert.Equal("NOVO PEDIDO", browser.Valor("TextBox_Status"));
@@ -114,7 +107,7 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
     [InlineData("OpcCnpj", "12345678", "000103")]
     public void SearchCustomersAndPickOne(string opcao, string conteudo, string cliente)
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         browser.Get("Security/Principal.aspx");
         browser.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
         browser.Post(new() { [Campo("BtnFiltro")] = "Pesquisar Cliente" });
@@ -128,7 +121,7 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void OverdueCustomerBlocksTheOrder()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         browser.Get("Security/Principal.aspx");
         browser.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
         browser.Post(new() { [Campo("DropDownList_Cli")] = "000101" }, Campo("DropDownList_Cli"));
@@ -143,7 +136,7 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void BackAndItemsButtonsLeadToTheirPages()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         Pedido.Novo(browser, "000101", "PC-500");
         browser.Post(new() { [Campo("Button_Itens")] = "Itens" });
         Assert.EndsWith("/Security/ItemPedido.aspx", browser.Url.AbsolutePath);

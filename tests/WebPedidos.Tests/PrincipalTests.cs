@@ -8,17 +8,10 @@ public class PrincipalTests : IClassFixture<WebPedidosApp>
 
     public PrincipalTests(WebPedidosApp app) => this.app = app;
 
-    private Browser Representante()
-    {
-        var browser = app.NewBrowser();
-        browser.LogIn("joao", "joao123");
-        return browser;
-    }
-
     [Fact]
     public void TodaysOrdersAndPendingOrdersWithTheirTotals()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         string numero = Pedido.RepetirPedidoDoErp(browser);
         browser.Get("Security/Principal.aspx");
         Assert.Contains($"<td>{numero}</td>", browser.Html);
@@ -33,13 +26,12 @@ public class PrincipalTests : IClassFixture<WebPedidosApp>
     public void ChartShowsThisMonthsQuotasOfTheUserOnly()
     {
         string fimDoMes = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(1).AddSeconds(-1).ToString("dd/MM/yyyy HH:mm:ss");
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         browser.Get("Security/Principal.aspx");
         Assert.Contains($"<td>{fimDoMes}</td><td>10000</td>", browser.Html);
         Assert.DoesNotContain("<td>8000</td>", browser.Html);
 
-        var admin = app.NewBrowser();
-        admin.LogIn("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/Principal.aspx");
         Assert.Contains($"<td>{fimDoMes}</td><td>10000</td>", admin.Html);
         Assert.Contains($"<td>{fimDoMes}</td><td>8000</td>", admin.Html);
@@ -48,7 +40,7 @@ public class PrincipalTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void AnotherPeriodShowsItsOrders()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         browser.Get("Security/Principal.aspx");
         Assert.DoesNotContain($"<td>{Pedido.PedidoDoErp}</td>", browser.Html);
         Pedido.Pesquisar(browser, DateTime.Today.AddDays(-45), DateTime.Today.AddDays(-30));
@@ -59,7 +51,7 @@ public class PrincipalTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void HideTheChart()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         browser.Get("Security/Principal.aspx");
         Assert.Contains("Chart_Vendas", browser.Html);
         browser.Post(new() { [Campo("BtnDesabilita")] = "Ocultar Gráfico" });
@@ -69,7 +61,7 @@ public class PrincipalTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void SelectedOrderOpensInPedidos()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         Pedido.Pesquisar(browser, DateTime.Today.AddDays(-45), DateTime.Today);
         Pedido.Abrir(browser, "GridViewPedidos", Pedido.PedidoDoErp);
         Assert.EndsWith("/Security/Pedidos.aspx", browser.Url.AbsolutePath);
@@ -80,7 +72,7 @@ public class PrincipalTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void NewOrderButtonOpensAnEmptyOrder()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         browser.Get("Security/Principal.aspx");
         browser.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
         Assert.EndsWith("/Security/Pedidos.aspx", browser.Url.AbsolutePath);
@@ -91,7 +83,7 @@ public class PrincipalTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void DeletedPendingOrdersLeaveTheLists()
     {
-        var browser = Representante();
+        var browser = app.Entrar("joao", "joao123");
         string primeiro = Pedido.RepetirPedidoDoErp(browser);
         string segundo = Pedido.Novo(browser, "000101", "PC-EXCLUIR");
         foreach (string numero in new[] { primeiro, segundo })
@@ -108,14 +100,12 @@ public class PrincipalTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void RepresentativeSeesOnlyHisOwnOrders()
     {
-        var joao = Representante();
+        var joao = app.Entrar("joao", "joao123");
         string numero = Pedido.Novo(joao, "000101", "PC-JOAO");
-        var maria = app.NewBrowser();
-        maria.LogIn("maria", "maria123");
+        var maria = app.Entrar("maria", "maria123");
         maria.Get("Security/Principal.aspx");
         Assert.DoesNotContain($"<td>{numero}</td>", maria.Html);
-        var admin = app.NewBrowser();
-        admin.LogIn("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/Principal.aspx");
         Assert.Contains($"<td>{numero}</td>", admin.Html);
     }

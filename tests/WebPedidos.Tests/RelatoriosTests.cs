@@ -14,8 +14,7 @@ public class RelatoriosTests : IClassFixture<WebPedidosApp>
 
     private Browser Maria()
     {
-        var maria = app.NewBrowser();
-        maria.LogIn("maria", "maria123");
+        var maria = app.Entrar("maria", "maria123");
         lock (Trava)
         {
             if (pedidoDaMaria == null)

@@ -9,13 +9,6 @@ public class TitulosTests : IClassFixture<WebPedidosApp>
 
     public TitulosTests(WebPedidosApp app) => this.app = app;
 
-    private Browser Usuario(string usuario, string senha)
-    {
-        var browser = app.NewBrowser();
-        browser.LogIn(usuario, senha);
-        return browser;
-    }
-
     private static void Pesquisar(Browser browser, string representante, string cliente) =>
         browser.Post(new() { [Campo("DDL_Representante")] = representante, [Campo("DDL_Cliente")] = cliente, [Campo("Btn_Pesquisar")] = "Pesquisar" });
 
@@ -30,12 +23,12 @@ public class TitulosTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void OpenReceivablesOfARepresentativeAndOfACustomerWithTotals()
     {
-        var maria = Usuario("maria", "maria123");
+        var maria = app.Entrar("maria", "maria123");
         maria.Get("Security/Titulos.aspx");
         Pesquisar(maria, "000002", "Todos");
         Assert.Equal(new[] { "000201 NF001503 1 250,00 100,00 250,00" }, Titulos(maria));
         Assert.Contains("<td>250,00</td><td>100,00</td><td>250,00</td>", Rodape(maria));
-        var joao = Usuario("joao", "joao123");
+        var joao = app.Entrar("joao", "joao123");
         joao.Get("Security/Titulos.aspx");
         Pesquisar(joao, "000001", "000102");
         Assert.Equal(new[] { "000102 NF001502 1 300,00 0,00 300,00", "000102 NF001502 2 300,00 0,00 300,00" }, Titulos(joao));
@@ -45,11 +38,11 @@ public class TitulosTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void RepresentativeSeesOnlyHisOwn()
     {
-        var joao = Usuario("joao", "joao123");
+        var joao = app.Entrar("joao", "joao123");
         joao.Get("Security/Titulos.aspx");
         Assert.DoesNotContain("000002", joao.Html);
         Assert.DoesNotContain("000201", joao.Html);
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/Titulos.aspx");
         Pesquisar(admin, "Todos", "Todos");
         Assert.Contains("000201 NF001503 1 250,00 100,00 250,00", Titulos(admin));
@@ -58,7 +51,7 @@ public class TitulosTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void StopImageOpensTheOverdueCustomersReceivables()
     {
-        var joao = Usuario("joao", "joao123");
+        var joao = app.Entrar("joao", "joao123");
         joao.Get("Security/Principal.aspx");
         joao.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
         joao.Post(new() { [Campo("DropDownList_Cli")] = "000102" }, Campo("DropDownList_Cli"));
@@ -71,20 +64,20 @@ public class TitulosTests : IClassFixture<WebPedidosApp>
     [Fact]
     public void AdministratorReleasesACustomer()
     {
-        var joao = Usuario("joao", "joao123");
+        var joao = app.Entrar("joao", "joao123");
         joao.Get("Security/Principal.aspx");
         joao.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
         joao.Post(new() { [Campo("DropDownList_Cli")] = "000104" }, Campo("DropDownList_Cli"));
         Assert.Contains("Pare.jpg", joao.Html);
 
-        var admin = Usuario("admin", "admin");
+        var admin = app.Entrar("admin", "admin");
         admin.Get("Security/Titulos.aspx");
         admin.Post(new() { [Campo("DDL_Representante")] = "Todos", [Campo("DDL_Cliente")] = "000104", [Campo("Btn_Liberar")] = "Liberar Cliente" });
         Assert.Empty(Titulos(admin));
         Pesquisar(admin, "Todos", "Todos");
         Assert.DoesNotContain(Titulos(admin), titulo => titulo.StartsWith("000104"));
 
-        joao = Usuario("joao", "joao123");
+        joao = app.Entrar("joao", "joao123");
         joao.Get("Security/Principal.aspx");
         joao.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
         joao.Post(new() { [Campo("DropDownList_Cli")] = "000104" }, Campo("DropDownList_Cli"));

@@ -35,7 +35,13 @@ public sealed class WebPedidosApp : IDisposable
         throw new TimeoutException("WebPedidos did not answer");
     }
 
-    public Browser NewBrowser() => new Browser(BaseUri);
+    // A new browser that has logged in (or tried to) as the user.
+    public Browser Entrar(string usuario, string senha)
+    {
+        var browser = new Browser(BaseUri);
+        browser.LogIn(usuario, senha);
+        return browser;
+    }
 
     private static int FreePort()
     {
