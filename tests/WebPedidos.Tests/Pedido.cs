@@ -8,11 +8,17 @@ public static class Pedido
 {
     public const string PedidoDoErp = "000000000001";   // invoiced 40 days ago (ErpDados.sql), with one item of 240,00
 
-    public static string Novo(Browser browser, string cliente, string seuPedido)
+    // Button_Novo on the home page, then the customer picked in DropDownList_Cli (its post back positions the combos).
+    public static void EscolherCliente(Browser browser, string cliente)
     {
         browser.Get("Security/Principal.aspx");
         browser.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
         browser.Post(new() { [Campo("DropDownList_Cli")] = cliente }, Campo("DropDownList_Cli"));
+    }
+
+    public static string Novo(Browser browser, string cliente, string seuPedido)
+    {
+        EscolherCliente(browser, cliente);
         browser.Post(new() { [Campo("TextBox_SeuPedido")] = seuPedido, [Campo("Button_Edit")] = "Salvar" });
         return browser.Valor("TextBox_NumPed_Web");
     }

@@ -18,9 +18,7 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
     public void NewOrderNeedsTheCustomersOrderNumber()
     {
         var browser = app.Entrar("joao", "joao123");
-        browser.Get("Security/Principal.aspx");
-        browser.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
-        browser.Post(new() { [Campo("DropDownList_Cli")] = "000101" }, Campo("DropDownList_Cli"));
+        Pedido.EscolherCliente(browser, "000101");
         Assert.Equal("PA", browser.Selecionado("DDL_Modelo"));
         Assert.Equal("V2", browser.Selecionado("DDL_TipoVenda"));
         Assert.Equal("0002", browser.Selecionado("DropDownList_Condicao"));
@@ -122,9 +120,7 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
     public void OverdueCustomerBlocksTheOrder()
     {
         var browser = app.Entrar("joao", "joao123");
-        browser.Get("Security/Principal.aspx");
-        browser.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
-        browser.Post(new() { [Campo("DropDownList_Cli")] = "000101" }, Campo("DropDownList_Cli"));
+        Pedido.EscolherCliente(browser, "000101");
         Assert.DoesNotContain("Pare.jpg", browser.Html);
         browser.Post(new() { [Campo("DropDownList_Cli")] = "000102" }, Campo("DropDownList_Cli"));
         Assert.Contains("Pare.jpg", browser.Html);

@@ -52,9 +52,7 @@ public class TitulosTests : IClassFixture<WebPedidosApp>
     public void StopImageOpensTheOverdueCustomersReceivables()
     {
         var joao = app.Entrar("joao", "joao123");
-        joao.Get("Security/Principal.aspx");
-        joao.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
-        joao.Post(new() { [Campo("DropDownList_Cli")] = "000102" }, Campo("DropDownList_Cli"));
+        Pedido.EscolherCliente(joao, "000102");
         joao.Post(new() { [Campo("ImgPare") + ".x"] = "1", [Campo("ImgPare") + ".y"] = "1" });
         Assert.EndsWith("/Security/Titulos.aspx", joao.Url.AbsolutePath);
         Assert.Equal("000102", joao.Selecionado("DDL_Cliente"));
@@ -65,9 +63,7 @@ public class TitulosTests : IClassFixture<WebPedidosApp>
     public void AdministratorReleasesACustomer()
     {
         var joao = app.Entrar("joao", "joao123");
-        joao.Get("Security/Principal.aspx");
-        joao.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
-        joao.Post(new() { [Campo("DropDownList_Cli")] = "000104" }, Campo("DropDownList_Cli"));
+        Pedido.EscolherCliente(joao, "000104");
         Assert.Contains("Pare.jpg", joao.Html);
 
         var admin = app.Entrar("admin", "admin");
@@ -78,9 +74,7 @@ public class TitulosTests : IClassFixture<WebPedidosApp>
         Assert.DoesNotContain(Titulos(admin), titulo => titulo.StartsWith("000104"));
 
         joao = app.Entrar("joao", "joao123");
-        joao.Get("Security/Principal.aspx");
-        joao.Post(new() { [Campo("Button_Novo")] = "Novo Pedido" });
-        joao.Post(new() { [Campo("DropDownList_Cli")] = "000104" }, Campo("DropDownList_Cli"));
+        Pedido.EscolherCliente(joao, "000104");
         Assert.DoesNotContain("Pare.jpg", joao.Html);
         Assert.False(joao.Desabilitado("Button_Edit"));
     }
