@@ -1,6 +1,6 @@
 // Stand-in for Microsoft.Reporting.WebForms (ReportViewer), a renderer that cannot be had here.
 // A plain renderer with only the members WebPedidos' code and markup use: it reads the data sets and fields the
-// report definition (.rdlc) declares, fills them through the page's ObjectDataSources, and shows them as tables;
+// report definition (.rdlc) declares, fills them through the page's data source controls, and shows them as tables;
 // LocalReport.Render("Pdf") writes the same content (title, field names, rows) as a plain PDF of its own.
 using System;
 using System.Collections;

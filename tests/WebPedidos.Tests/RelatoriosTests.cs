@@ -19,8 +19,11 @@ public class RelatoriosTests : IClassFixture<WebPedidosApp>
         {
             if (pedidoDaMaria == null)
             {
-                pedidoDaMaria = Pedido.NovoComItens(maria, "000201");
-                Pedido.DigitacaoRapida(maria, "AN1001OUPO14", "2");   // list LP01: 120,00 + IPI 10 %, no discount: 2 x 132,00
+                for (int k = 0; k < 2; k++)   // two orders of hers today: her quota still counts once
+                {
+                    pedidoDaMaria = Pedido.NovoComItens(maria, "000201");
+                    Pedido.DigitacaoRapida(maria, "AN1001OUPO14", "2");   // list LP01: 120,00 + IPI 10 %, no discount: 2 x 132,00
+                }
             }
         }
         return maria;
@@ -43,7 +46,7 @@ public class RelatoriosTests : IClassFixture<WebPedidosApp>
     {
         var linhas = Relatorio(Maria(), "Relatorio");
         Assert.Equal(new[] { "Data_Cadastro", "Codigo_Representante", "Razao", "ValorTotal" }, linhas[0]);
-        Assert.Contains(new[] { DateTime.Today.ToString("yyyy/MM/dd"), "000002", "MARIA OLIVEIRA REPRESENTACOES", "264,00" }, linhas);
+        Assert.Contains(new[] { DateTime.Today.ToString("yyyy/MM/dd"), "000002", "MARIA OLIVEIRA REPRESENTACOES", "528,00" }, linhas);
     }
 
     [Fact]
@@ -66,15 +69,28 @@ public class RelatoriosTests : IClassFixture<WebPedidosApp>
     public void ThisMonthsQuotasAgainstSales()
     {
         var linhas = Relatorio(Maria(), "RelatMetasRepres");
-        Assert.Contains(linhas, l => l[0] == "000002" && l[4] == "8000,00" && l[5] == "264,00");
+        Assert.Contains(linhas, l => l[0] == "000002" && l[4] == "8000,00" && l[5] == "528,00");
         Assert.Contains(linhas, l => l[0] == "000001" && l[4] == "10000,00");
     }
 
     [Fact]
-    public void TitulosReportShowsItsDefinition()
+    public void OpenTitulosByDueDateWithoutAReleasedCustomer()
     {
-        var linhas = Relatorio(Maria(), "RelatTitulos");
-        Assert.Equal(new[] { new[] { "DtVenc", "Cliente", "Razao_Social", "NumDoc", "Parc_N", "Parc_Vlr", "Vlr_Pago", "TotalGeral" } }, linhas);
+        var admin = app.Entrar("admin", "admin");
+        admin.Get("Security/Titulos.aspx");
+        admin.Post(new() { [Campo("DDL_Representante")] = "Todos", [Campo("DDL_Cliente")] = "000104", [Campo("Btn_Liberar")] = "Liberar Cliente" });
+        var linhas = Relatorio(admin, "RelatTitulos");
+        Assert.Equal(new[] { "DtVenc", "Cliente", "Razao_Social", "NumDoc", "Parc_N", "Parc_Vlr", "Vlr_Pago", "TotalGeral" }, linhas[0]);
+        var titulos = linhas.Skip(1).ToArray();
+        Assert.Equal(new[]
+        {
+            "000101 JOALHERIA BRILHO LTDA NF001501 1 500,00 0,00 500,00",
+            "000102 OTICA VISAO CLARA LTDA NF001502 1 300,00 0,00 300,00",
+            "000102 OTICA VISAO CLARA LTDA NF001502 2 300,00 0,00 300,00",
+            "000201 PRESENTES CURITIBA ME NF001503 1 250,00 100,00 250,00",
+        }, titulos.Select(l => string.Join(" ", l.Skip(1))).Order());
+        var vencimentos = titulos.Select(l => DateTime.ParseExact(l[0], "dd/MM/yyyy HH:mm:ss", null)).ToArray();
+        Assert.Equal(vencimentos.Order(), vencimentos);
     }
 
     [Fact]

@@ -30,7 +30,7 @@ public class CustomerList
     public DataSet GetCustomers()
     {
           
-        String sql = "Select Web_Quota.Repres, Web_Quota.DtInicial, Web_Quota.DtFinal , Web_Quota.DtFinal AS Data, SUM(Web_Quota.Valor) AS Valor, ";
+        String sql = "Select Web_Quota.Repres, Web_Quota.DtInicial, Web_Quota.DtFinal , Web_Quota.DtFinal AS Data, MAX(Web_Quota.Valor) AS Valor, ";
         sql += " SUM(ISNULL(Web_Pedido.Vlr_Total_Liquido, 0)) AS valorpedido, MIN(Web_Representante.Razao) as Razao";
         sql += " FROM Web_Quota ";
         sql += " LEFT OUTER JOIN  Web_Pedido ON Web_Pedido.Codigo_Representante = Web_Quota.Repres ";
