@@ -13,6 +13,7 @@ sqlserver="$here/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll"
 [ -f "$root/bin/WebPedidos.dll" ] && [ -f "$sqlserver" ] || { echo "build first: dotnet build WebPedidos.sln" >&2; exit 1; }
 
 run=$(mktemp -d /tmp/webpedidos.XXXXXX)
+chmod 755 "$run"   # nginx's workers (not root) keep large request bodies under it
 pids=()
 stop() { trap - INT TERM EXIT; kill "${pids[@]}" 2>/dev/null || true; wait 2>/dev/null; rm -rf "$run"; }
 trap stop INT TERM EXIT

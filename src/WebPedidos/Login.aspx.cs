@@ -101,6 +101,10 @@ namespace WebPedidos
                 HttpContext.Current.Session["Gerais.MensagemErro"] = ex.Message;
                 ret = false;
             }
+            finally
+            {
+                CnSql.Close();
+            }
 
             if (ret)
             {

@@ -137,6 +137,9 @@ INSERT INTO Web_Cliente VALUES ('000103', '000103', 'ANA PAULA SOUZA', 'ANA PAUL
 INSERT INTO Web_Cliente VALUES ('000104', '000104', 'BIJUTERIAS AURORA LTDA', 'AURORA', 'PAULO', '(51) 3333-5050', '', 'AV. ASSIS BRASIL, 500', 'PASSO D AREIA',
     '91010-000', '4314902', 'RS', '03', 'J', '55666777000188', NULL, '096/5556667', NULL, '', '', '', '2012-06-01 00:00:00', 'compras@aurora.local', '',
     'I', 1, 'joao', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0002', 'PV', 'V1', '000001');
+INSERT INTO Web_Cliente VALUES ('000009', '000105', 'RELOJOARIA CENTRAL LTDA', 'CENTRAL', 'LUIS', '(51) 3333-6060', '', 'RUA DA PRAIA, 60', 'CENTRO',
+    '90010-000', '4314902', 'RS', '03', 'J', '66777888000199', NULL, '096/6667778', NULL, '', '', '', '2018-04-02 00:00:00', 'compras@central.local', '',
+    'I', 1, 'joao', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0002', 'PV', 'V1', '000001');
 INSERT INTO Web_Cliente VALUES ('000201', '000201', 'PRESENTES CURITIBA ME', 'PRESENTES CWB', 'JULIA', '(41) 3333-4040', '', 'RUA XV DE NOVEMBRO, 400', 'CENTRO',
     '80020-310', '4106902', 'PR', '03', 'J', '33444555000110', NULL, '101/1112223', NULL, '', '', '', '2015-01-10 00:00:00', 'compras@presentescwb.local', '',
     'I', 1, 'maria', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '', '0002', 'PV', 'V1', '000002');

@@ -48,6 +48,9 @@ public class AdministracaoTests : IClassFixture<WebPedidosApp>
         admin.Post(NovoUsuario("carla", "Carla Mendes", "carla123"));
         Assert.Equal("", admin.Valor("TxtUsuario"));
         Assert.Equal("", admin.Valor("TxtNome"));
+        admin.Post(NovoUsuario("carla", "Carla Souza", "outra123"));
+        Assert.Contains("alert('Usuário não incluído!')", admin.Html);
+        Assert.Equal("carla", admin.Valor("TxtUsuario"));
 
         var carla = app.Entrar("carla", "carla123");
         Assert.Contains("Bem Vindo (Carla Mende) LogOff", carla.Html);

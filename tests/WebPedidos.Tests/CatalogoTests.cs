@@ -34,6 +34,9 @@ public class CatalogoTests : IClassFixture<WebPedidosApp>
         Assert.Equal(new[] { "PI3025", "PI3026" }, Produtos(browser));
         Clicar(browser, "lkbtnAnterior");
         Assert.Equal(primeira, Produtos(browser));
+        Clicar(browser, "lkbtnProximo");
+        browser.Post(new() { [Campo("DropDownList_Catalogo")] = "AN", [Campo("TxtReferencia")] = "", [Campo("Button_Pesquisa")] = "Pesquisar" });
+        Assert.Equal(new[] { "AN1001", "AN1002" }, Produtos(browser));
     }
 
     [Fact]

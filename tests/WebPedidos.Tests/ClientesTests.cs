@@ -70,12 +70,15 @@ public class ClientesTests : IClassFixture<WebPedidosApp>
     public void NewPersonIsSavedAsPending()
     {
         var browser = NovoCliente();
+        var outro = NovoCliente();   // a second form opened before the first is saved
         string codigo = browser.Valor("TextBox_Codigo");
         Assert.Matches("^0002[0-9]{2}$", codigo);
         SalvarPessoa(browser, "ROSA MARIA PEREIRA", "11144477735");
         Assert.Contains($"<td>{codigo}</td><td>ROSA MARIA PEREIRA</td><td>PENDENTE</td><td>000001</td>", browser.Html);
         browser.Get("Security/Clientes.aspx");
         Assert.Contains($"<td>{codigo}</td><td>ROSA MARIA PEREIRA</td><td>Pendente</td><td>111.444.777-35</td><td>CURITIBA</td><td>PR</td>", browser.Html);
+        SalvarPessoa(outro, "JOSE DO OUTRO FORMULARIO", "11122233396");
+        Assert.Contains($"<td>{int.Parse(codigo) + 1:000000}</td><td>JOSE DO OUTRO FORMULARIO</td>", outro.Html);
     }
 
     [Fact]

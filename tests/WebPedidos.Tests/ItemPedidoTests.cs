@@ -39,6 +39,9 @@ public class ItemPedidoTests : IClassFixture<WebPedidosApp>
         Assert.Contains("<td>AN1001OUPO14</td><td>AN1001</td><td>PRIMAVERA</td>", browser.Html);
         Assert.Contains("<td>AN1001OUPO16</td>", browser.Html);
         Assert.Contains("<td>AN1001PRFO14</td>", browser.Html);
+        browser.Post(new() { [Campo("TextBox_Qtde")] = "dois" }, Campo("TextBox_Qtde"));
+        Assert.Equal(System.Net.HttpStatusCode.OK, browser.Status);
+        Assert.Equal("ANEL SOLITARIO", browser.Valor("TextBox_Descricao"));
     }
 
     [Fact]
@@ -94,6 +97,17 @@ public class ItemPedidoTests : IClassFixture<WebPedidosApp>
                               "AN1004OUPO00", "AN1005OUPO00", "BR2003OUPO00", "BR2004OUPO00", "BR2005OUPO00" };
         foreach (string produto in produtos) Pedido.DigitacaoRapida(browser, produto, "1");
         Assert.Equal(new[] { "01", "02", "03", "04", "05", "06", "07", "08", "09", "0A" }, Itens(browser).Select(i => i[..2]));
+    }
+
+    [Fact]
+    public void OrderTotalCountsTheItemsBeyondTheGridsFirstPage()
+    {
+        var browser = Itens();
+        foreach (int k in Enumerable.Range(1, 20)) Pedido.DigitacaoRapida(browser, $"PI30{k:00}OU", "1");   // no price in the lists
+        Pedido.DigitacaoRapida(browser, "AN1001OUPO14", "2");   // item 21, on the grid's second page
+        Assert.Contains("<td>R$ 209,00</td>", browser.Html);
+        browser.Post(new() { [Campo("Btn_Voltar")] = "Voltar" });
+        Assert.Equal("209,00", browser.Valor("TextBox_TotalLiq"));
     }
 
     [Fact]

@@ -40,4 +40,13 @@ public class LoginTests : IClassFixture<WebPedidosApp>
         var browser = app.Entrar(usuario, senha);
         Assert.Contains("alert('Usuário ou Senha Inválido!')", browser.Html);
     }
+
+    [Fact]
+    public void LogInsLeaveNoDatabaseConnectionOpen()
+    {
+        for (int vez = 0; vez < 20; vez++) app.Entrar("joao", "joao123");   // each one also loads the home page
+        int abertas = File.ReadLines("/proc/net/tcp").Skip(1).Select(linha => linha.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+            .Count(campos => campos[2].EndsWith(":0599") && campos[3] == "01");   // established, to port 1433
+        Assert.True(abertas < 5, $"{abertas} connections to the database are still open");
+    }
 }

@@ -44,6 +44,9 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
         Assert.Equal("Entregar à tarde", browser.Valor("TextBox_Obs"));
         Assert.Equal("PC-201", browser.Valor("TextBox_SeuPedido"));
         Assert.Equal("0002", browser.Selecionado("DropDownList_Condicao"));
+        browser.Post(new() { [Campo("DropDownList_Condicao")] = "0001", [Campo("Button_Edit")] = "Salvar" });
+        AbrirPedidoDeHoje(browser, numero);
+        Assert.Equal("0001", browser.Selecionado("DropDownList_Condicao"));
     }
 
     [Fact]
@@ -103,6 +106,7 @@ public class PedidosTests : IClassFixture<WebPedidosApp>
     [InlineData("OpcCodigo", "103", "000103")]
     [InlineData("OpcCnpj", "11222333", "000101")]
     [InlineData("OpcCnpj", "12345678", "000103")]
+    [InlineData("OpcRazao", "RELOJOARIA", "000105")]   // registered on the web as 000009
     public void SearchCustomersAndPickOne(string opcao, string conteudo, string cliente)
     {
         var browser = app.Entrar("joao", "joao123");

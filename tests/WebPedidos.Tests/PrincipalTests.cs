@@ -26,6 +26,14 @@ public class PrincipalTests : IClassFixture<WebPedidosApp>
     public void ChartShowsThisMonthsQuotasOfTheUserOnly()
     {
         string fimDoMes = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(1).AddSeconds(-1).ToString("dd/MM/yyyy HH:mm:ss");
+        string vendas(Browser b) => System.Text.RegularExpressions.Regex.Match(b.Html, "Total\\s*</caption>(.*?)</table>", System.Text.RegularExpressions.RegexOptions.Singleline).Value;
+        var maria = app.Entrar("maria", "maria123");
+        Pedido.NovoComItens(maria, "000201");
+        Pedido.DigitacaoRapida(maria, "AN1001OUPO14", "1");   // 132,00 today, inside the month's quota period
+        maria.Get("Security/Principal.aspx");
+        Assert.Contains($"<td>{fimDoMes}</td>", vendas(maria));
+        Assert.DoesNotContain($"<td>{fimDoMes}</td><td>0</td>", vendas(maria));
+
         var browser = app.Entrar("joao", "joao123");
         browser.Get("Security/Principal.aspx");
         Assert.Contains($"<td>{fimDoMes}</td><td>10000</td>", browser.Html);
@@ -35,6 +43,9 @@ public class PrincipalTests : IClassFixture<WebPedidosApp>
         admin.Get("Security/Principal.aspx");
         Assert.Contains($"<td>{fimDoMes}</td><td>10000</td>", admin.Html);
         Assert.Contains($"<td>{fimDoMes}</td><td>8000</td>", admin.Html);
+        var totais = System.Text.RegularExpressions.Regex.Matches(vendas(admin), $"<td>{fimDoMes}</td><td>([^<]*)</td>").Select(m => m.Groups[1].Value).ToArray();
+        Assert.Equal(2, totais.Length);
+        Assert.NotEqual(totais[0], totais[1]);   // each quota against its own representative's sales only
     }
 
     [Fact]

@@ -139,6 +139,7 @@ namespace WebPedidos.Security
             if (!string.IsNullOrEmpty(DropDownList_Catalogo.SelectedValue))
             {
                 Session["Gerais.Familia"] = DropDownList_Catalogo.SelectedValue;
+                ViewState["registroInicio"] = 0;
                 CarregaProdutos("");
             }    
         }

@@ -223,6 +223,7 @@ namespace WebPedidos
 
         protected void IncluirCliente()
         {
+            NovoCodigo();
             MontaTabela();
 
             int iResult = pesquisas.RetornaInclusaoCliente(

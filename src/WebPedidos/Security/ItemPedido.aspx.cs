@@ -264,7 +264,8 @@ namespace WebPedidos
         protected void SubTotalDoItem()
         {
             if (TextBox_Qtde.Text == "") { return; }
-            if (Convert.ToDouble(TextBox_Qtde.Text) <= 0) { return; }
+            double Qtde;
+            if (!double.TryParse(TextBox_Qtde.Text, out Qtde) || Qtde <= 0) { return; }
             if (TextBox_PrUnitario_Ipi.Text == "") { return; }
             if (Convert.ToDouble(TextBox_PrUnitario_Ipi.Text) <= 0) { return; }
             try
@@ -850,7 +851,8 @@ namespace WebPedidos
             double QtdeInformada = 0;
             if (TextBox_CodProd.Text == "") { return; }
             if (TextBox_Qtde.Text == "") { return; }
-            if (Convert.ToDouble(TextBox_Qtde.Text) <= 0) { return; }
+            double Qtde;
+            if (!double.TryParse(TextBox_Qtde.Text, out Qtde) || Qtde <= 0) { return; }
             try
             {
                 Session["TabItemPed.Qtde"] = TextBox_Qtde.Text;
@@ -1045,15 +1047,19 @@ namespace WebPedidos
                             foreach (DataRow Registro in Retorno.Tables[0].Rows)
                             {
                                 StrSql.Clear();
-                                StrSql.Append("Update Web_ItemPed set Qtde = " + Moeda(Convert.ToString(TextBox_Qtde.Text)) + ",");
-                                StrSql.Append("Valor_Item_Liq = " + Moeda(Convert.ToString(TextBox_VlrTotal_Liq.Text)) + ",");
-                                StrSql.Append("Valor_Item = " + Moeda(Convert.ToString(TextBox_VlrTotal_Liq.Text)) + ",");
-                                StrSql.Append("PrVenda_Unitario = " + Moeda(Convert.ToString(TextBox_PrUnitario_Liq.Text)) + ",");
-                                StrSql.Append("PrVenda_Unitario_Liq = " + Moeda(Convert.ToString(TextBox_PrUnitario_Ipi.Text)) + ",");
+                                StrSql.Append("Update Web_ItemPed set Qtde = @Qtde,");
+                                StrSql.Append("Valor_Item_Liq = @Valor_Item_Liq,");
+                                StrSql.Append("Valor_Item = @Valor_Item_Liq,");
+                                StrSql.Append("PrVenda_Unitario = @PrVenda_Unitario,");
+                                StrSql.Append("PrVenda_Unitario_Liq = @PrVenda_Unitario_Liq,");
                                 StrSql.Append("Compl1 = '" + TrataAspas(TextBox_ObsItem.Text) + "' ");
                                 StrSql.Append(" Where NumPed_web = '" + TrataAspas(TextBox_NumPed.Text) + "'");
                                 StrSql.Append("  And Codigoproduto = '" + TrataAspas(TextBox_CodProd.Text) + "'");
-                                comandosql.ExecutaComandoSQL(StrSql.ToString());
+                                comandosql.ExecutaComandoSQL(StrSql.ToString(),
+                                                             new SqlParameter("@Qtde", Moeda(Convert.ToString(TextBox_Qtde.Text))),
+                                                             new SqlParameter("@Valor_Item_Liq", Moeda(Convert.ToString(TextBox_VlrTotal_Liq.Text))),
+                                                             new SqlParameter("@PrVenda_Unitario", Moeda(Convert.ToString(TextBox_PrUnitario_Liq.Text))),
+                                                             new SqlParameter("@PrVenda_Unitario_Liq", Moeda(Convert.ToString(TextBox_PrUnitario_Ipi.Text))));
                             }
                         }
                         else
@@ -1425,6 +1431,9 @@ namespace WebPedidos
             //** Verifica os itens alterados *********************************
             try
             {
+                //** Soma todos os itens, não só os da página do grid
+                GridView_Item.AllowPaging = false;
+                CarregaItensPedido();
                 foreach (GridViewRow mynew in this.GridView_Item.Rows)
                 {
                     if (mynew.RowType == DataControlRowType.DataRow)
@@ -1433,6 +1442,7 @@ namespace WebPedidos
                         novototal += Convert.ToDouble(valor);
                     }
                 }
+                GridView_Item.AllowPaging = true;
             }
             catch (Exception er1)
             {

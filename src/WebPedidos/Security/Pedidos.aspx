@@ -13,7 +13,7 @@
             OnRowCommand="GridView_Cli_RowCommand" OnRowDataBound="GridView_Cli_RowDataBound" EmptyDataText="Nenhum cliente encontrado.">
             <Columns>
                 <asp:CommandField ShowSelectButton="true" SelectText="Escolher" />
-                <asp:BoundField DataField="CodCli_Web" HeaderText="Código" />
+                <asp:BoundField DataField="CodCli_Asix" HeaderText="Código" />
                 <asp:BoundField DataField="Razao_Social" HeaderText="Razão Social" />
                 <asp:BoundField DataField="CNpj" HeaderText="CNPJ/CPF" />
                 <asp:BoundField DataField="Municipio" HeaderText="Município" />

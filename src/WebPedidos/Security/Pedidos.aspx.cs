@@ -634,7 +634,7 @@ namespace WebPedidos
         protected void PreencheGridCliente()
         {
             StrSql.Clear();
-            StrSql.Append("Select C.CodCli_Web, C.Razao_Social,(Case When C.Tipo_Pessoa = 'F' Then C.CPF Else C.CNPJ End) as CNpj, M.Descricao as Municipio, C.Estado ");
+            StrSql.Append("Select C.CodCli_Asix, C.CodCli_Web, C.Razao_Social,(Case When C.Tipo_Pessoa = 'F' Then C.CPF Else C.CNPJ End) as CNpj, M.Descricao as Municipio, C.Estado ");
             StrSql.Append(" From Web_Cliente as C ");
             StrSql.Append(" Inner Join Web_Municip as M on M.Codigo = C.Municipio ");
             StrSql.Append(" Inner Join Web_Representante as R on R.Codigo = C.Repres and R.Ativo = 1");
@@ -694,6 +694,7 @@ namespace WebPedidos
         {
             ValorSelecionado = string.Empty;
             HttpContext.Current.Session["TabPedido.Codigo_Cliente"] = string.Empty;
+            HttpContext.Current.Session["TabCli.CodCli_Asix"] = string.Empty;
             try
             {
                 if (!String.IsNullOrEmpty(DropDownList_Cli.SelectedValue))
@@ -1089,7 +1090,8 @@ namespace WebPedidos
                 {
                     lsCodCliAsix = DropDownList_Cli.SelectedValue;
                     VerificaPendencia(lsCodCliAsix);
-                    PosicionaCombosClientes(lsCodCliAsix);
+                    if (Request.Form["__EVENTTARGET"] == DropDownList_Cli.UniqueID)
+                        PosicionaCombosClientes(lsCodCliAsix);
                 }
             }
 

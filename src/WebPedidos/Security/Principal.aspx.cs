@@ -171,15 +171,13 @@ namespace WebPedidos
                     {
                         StrSql.Clear();
                         StrSql.Append("Select isnull(Sum(Vlr_Total_Liquido),0) as Total From Web_Pedido ");
-                        param.Value = string.Format("{0:yyyy/MM/dd}", Convert.ToDateTime(row["DtInicial"]));
+                        param.Value = string.Format("{0:yyyy/MM/dd}", Convert.ToDateTime(row["Data"]));
                         StrSql.Append(" Where CONVERT(nvarchar(10), Data_Cadastro, 111)  <= '" + param.Value + "'");
+                        param.Value = string.Format("{0:yyyy/MM/dd}", Convert.ToDateTime(row["DtInicial"]));
                         StrSql.Append(" And CONVERT(nvarchar(10), Data_Cadastro, 111) >='" + param.Value + "'");
 
-                        //Se for Representante, só mostra os pedidos dele
-                        if (HttpContext.Current.Session["LoginAcesso.TipoPerfil"].ToString() == "R")
-                        {
-                            StrSql.Append(" And Codigo_Representante = '" + Convert.ToString(row["Repres"]).Replace("'", "''") + "'");
-                        }
+                        //Só soma os pedidos do representante da quota
+                        StrSql.Append(" And Codigo_Representante = '" + Convert.ToString(row["Repres"]).Replace("'", "''") + "'");
 
                         DataSet myDataSet2 = pedido.RetornaDataSet(StrSql.ToString());
                         if (myDataSet2 != null)
@@ -279,7 +277,7 @@ namespace WebPedidos
                 StrSql.Append(" INNER JOIN Web_Representante AS WR ON WR.Codigo = WP.Codigo_Representante ");
                 //Pega data atual - a data monta o Mês atual para somar
                 StrSql.Append(" WHERE WP.Data_Cadastro >= DateAdd(mm, DateDiff(mm,0,GetDate()), 0)");
-                StrSql.Append("  And WP.Data_Cadastro <= dateadd(d,-1,dateadd(m,1,CONVERT(datetime,CONVERT(char(6),GETDATE(),112) + '01',112)))");
+                StrSql.Append("  And WP.Data_Cadastro < dateadd(m,1,CONVERT(datetime,CONVERT(char(6),GETDATE(),112) + '01',112))");
                 StrSql.Append(" And WP.Status <> 'C'");
                 //Se for Representante, só mostra os pedidos dele
                 if (HttpContext.Current.Session["LoginAcesso.TipoPerfil"].ToString() == "R")

@@ -317,6 +317,7 @@ namespace WebPedidos
                             StrSql.Append("Update web_parc_rec set vlr_pago = parc_vlr where cliente = '" + DDL_Cliente.SelectedValue.Replace("'", "''") + "'");
 
                             pesquisa.ExecutaComandoSQL(StrSql.ToString());
+                            this.Totaliza();
                             this.Pesquisar();
                         }
                     }

@@ -162,9 +162,15 @@ namespace WebPedidos.Security
                     TxtNome.Text = string.Empty;
                     TxtUsuario.Focus(); //seta foco no campo Usuario
                 }
+                else
+                {
+                    ClientScript.RegisterStartupScript(typeof(Page), "msgbox", "alert('Usuário não incluído!')", true);
+                }
             }
-            catch
+            catch (Exception ex)
             {
+                HttpContext.Current.Session["Gerais.MensagemErro"] = ex.Message;
+                Response.Redirect("Erro.aspx");
             }
         }
 

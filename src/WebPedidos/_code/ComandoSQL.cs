@@ -44,6 +44,10 @@ namespace WebPedidos
                     string retorno = exc.Message;
                     return null;
                 }
+                finally
+                {
+                    Conn.Close();
+                }
             }
         }
 
@@ -88,6 +92,10 @@ namespace WebPedidos
                 {
                     string retorno = exc.Message;
                     return null;
+                }
+                finally
+                {
+                    Conn.Close();
                 }
             }
         }
@@ -178,6 +186,10 @@ namespace WebPedidos
             {
                 Percent_ = 0;
             }
+            finally
+            {
+                Conn.Close();
+            }
 
             //Vlr SemIPI
             HttpContext.Current.Session["Gerais.ValorSemIPI"] = vlrMaximo;
@@ -247,6 +259,10 @@ namespace WebPedidos
                 {
                     return retorno;
                 }
+                finally
+                {
+                    Conn.Close();
+                }
             }
         }
 
@@ -268,29 +284,36 @@ namespace WebPedidos
             }
             else
             {
-                StrSql.Clear();
-                StrSql.Append("Delete From Web_ListaPV Where NumPed_Web = @NumPed_Web");
+                try
+                {
+                    StrSql.Clear();
+                    StrSql.Append("Delete From Web_ListaPV Where NumPed_Web = @NumPed_Web");
 
-                SqlCommand LCmd = new SqlCommand(StrSql.ToString(), Conn);
-                LCmd.Parameters.AddWithValue("@NumPed_Web", (object)NumPed_Web ?? DBNull.Value);
-                retorno = LCmd.ExecuteNonQuery();
-                LCmd.Dispose();
+                    SqlCommand LCmd = new SqlCommand(StrSql.ToString(), Conn);
+                    LCmd.Parameters.AddWithValue("@NumPed_Web", (object)NumPed_Web ?? DBNull.Value);
+                    retorno = LCmd.ExecuteNonQuery();
+                    LCmd.Dispose();
 
-                StrSql.Clear();
-                StrSql.Append("Delete From Web_ItemPed Where NumPed_Web = @NumPed_Web");
+                    StrSql.Clear();
+                    StrSql.Append("Delete From Web_ItemPed Where NumPed_Web = @NumPed_Web");
 
-                SqlCommand ICmd = new SqlCommand(StrSql.ToString(), Conn);
-                ICmd.Parameters.AddWithValue("@NumPed_Web", (object)NumPed_Web ?? DBNull.Value);
-                retorno = ICmd.ExecuteNonQuery();
-                ICmd.Dispose();
+                    SqlCommand ICmd = new SqlCommand(StrSql.ToString(), Conn);
+                    ICmd.Parameters.AddWithValue("@NumPed_Web", (object)NumPed_Web ?? DBNull.Value);
+                    retorno = ICmd.ExecuteNonQuery();
+                    ICmd.Dispose();
 
-                StrSql.Clear();
-                StrSql.Append("Update Web_Pedido Set Status = 'C' Where NumPed_Web = @NumPed_Web");
+                    StrSql.Clear();
+                    StrSql.Append("Update Web_Pedido Set Status = 'C' Where NumPed_Web = @NumPed_Web");
 
-                SqlCommand Cmd = new SqlCommand(StrSql.ToString(), Conn);
-                Cmd.Parameters.AddWithValue("@NumPed_Web", (object)NumPed_Web ?? DBNull.Value);
-                retorno = Cmd.ExecuteNonQuery();
-                Cmd.Dispose();
+                    SqlCommand Cmd = new SqlCommand(StrSql.ToString(), Conn);
+                    Cmd.Parameters.AddWithValue("@NumPed_Web", (object)NumPed_Web ?? DBNull.Value);
+                    retorno = Cmd.ExecuteNonQuery();
+                    Cmd.Dispose();
+                }
+                finally
+                {
+                    Conn.Close();
+                }
             }
 
             return retorno;
@@ -339,6 +362,10 @@ namespace WebPedidos
                 {
                     string retorno_erro = exc.Message;
                     retorno = 0;
+                }
+                finally
+                {
+                    Conn.Close();
                 }
             }
             return retorno;
@@ -408,6 +435,10 @@ namespace WebPedidos
                 {
                     string retorno_erro = exc.Message;
                     retorno = 0;
+                }
+                finally
+                {
+                    Conn.Close();
                 }
             }
             return retorno;
@@ -505,6 +536,10 @@ namespace WebPedidos
                     string retorno_erro = exc.Message;
                     retorno = 0;
                 }
+                finally
+                {
+                    Conn.Close();
+                }
             }
             return retorno;
         }
@@ -558,6 +593,10 @@ namespace WebPedidos
                 {
                     retorno = 0;
                 }
+                finally
+                {
+                    Conn.Close();
+                }
             }
             return retorno;
         }
@@ -602,6 +641,10 @@ namespace WebPedidos
                 {
                     retorno = 0;
                 }
+                finally
+                {
+                    Conn.Close();
+                }
             }
             return retorno;
         }
@@ -639,6 +682,10 @@ namespace WebPedidos
                 catch
                 {
                     retorno = 0;
+                }
+                finally
+                {
+                    Conn.Close();
                 }
             }
             return retorno;
@@ -689,6 +736,10 @@ namespace WebPedidos
                 {
                     retorno = 0;
                 }
+                finally
+                {
+                    Conn.Close();
+                }
             }
             return retorno;
         }
@@ -727,11 +778,15 @@ namespace WebPedidos
                 {
                     retorno = 0;
                 }
+                finally
+                {
+                    Conn.Close();
+                }
             }
             return retorno;
         }
 
-        public int ExecutaComandoSQL(string Query)
+        public int ExecutaComandoSQL(string Query, params SqlParameter[] Parametros)
         {
             int retorno = 0;
 
@@ -744,8 +799,16 @@ namespace WebPedidos
             Conn = objConexao.getConexao();
 
             SqlCommand LCmd = new SqlCommand(Query, Conn);
+            LCmd.Parameters.AddRange(Parametros);
 
-            retorno = LCmd.ExecuteNonQuery();
+            try
+            {
+                retorno = LCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                Conn.Close();
+            }
 
             return retorno;
         }
@@ -804,6 +867,10 @@ namespace WebPedidos
                 {
                     string retorno_erro = exc.Message;
                     retorno = 0;
+                }
+                finally
+                {
+                    Conn.Close();
                 }
             }
             return retorno;

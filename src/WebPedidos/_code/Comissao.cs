@@ -38,7 +38,14 @@ public class ComissaoList
 
         DataSet ds = new DataSet();
 
-        da.Fill(ds);
+        try
+        {
+            da.Fill(ds);
+        }
+        finally
+        {
+            con.Close();
+        }
         return (ds);
     }
 }

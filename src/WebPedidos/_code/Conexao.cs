@@ -26,6 +26,7 @@ namespace WebPedidos
             catch
             {
                 ObjConexao = null;
+                throw;
             }
 
         }

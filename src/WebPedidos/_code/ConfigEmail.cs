@@ -7,17 +7,17 @@ namespace WebPedidos
         /// <summary>
         /// Envio por Servidor SMTP padrão PORTA 25
         /// </summary>
-        public static string
+        public string
             SendUsing = "2";
         /// <summary>
         /// Envi por Servidor SMTP, precisa de autenticação padrão PORTA 25
         /// </summary>
-        public static string
+        public string
             Autenticate = "1";
         /// <summary>
         /// Endereço ou IP do Servidor SMTP usado no envio
         /// </summary>
-        public static string
+        public string
             ServidorSmtp
         {
             get;
@@ -26,7 +26,7 @@ namespace WebPedidos
         /// <summary>
         /// Porta de acesso ao Servidor SMTP/Envio
         /// </summary>
-        public static string
+        public string
             PortaServidorSmtp
         {
             get;
@@ -35,7 +35,7 @@ namespace WebPedidos
         /// <summary>
         /// Usuario de envio autenticado no servidor SMTP
         /// </summary>
-        public static string
+        public string
             SendUserName
         {
             get;
@@ -44,7 +44,7 @@ namespace WebPedidos
         /// <summary>
         /// Senha de acesso ao Servidor SMTP / envio autenticado
         /// </summary>
-        public static string
+        public string
             SendPasswd
         {
             get;
@@ -53,7 +53,7 @@ namespace WebPedidos
         /// <summary>
         /// Caminho para os anexos (Pasta local onde ficaram os anexos do e-mail enviado)
         /// </summary>
-        public static string
+        public string
             PastaAnexos
         {
             get;

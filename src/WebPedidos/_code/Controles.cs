@@ -87,6 +87,10 @@ namespace WebPedidos
                 HttpContext.Current.Session["Gerais.MensagemErro"] = ex.Message;
                 ret = false;
             }
+            finally
+            {
+                CnSql.Close();
+            }
 
             return ret;
         }       

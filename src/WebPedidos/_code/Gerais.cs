@@ -10,7 +10,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe a mensagem de login invalido.
         /// </summary>
-        public static string 
+        public string 
             MensagemLogin
         {
             get;
@@ -19,7 +19,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe a data atual...
         /// </summary>
-        public static string
+        public string
             DataAtual
         {
             get;
@@ -28,7 +28,7 @@ namespace WebPedidos
         /// <summary>
         /// Listar Pv Ativa..
         /// </summary>
-        public static bool ListaPvAtiva
+        public bool ListaPvAtiva
         {
             get;
             set;
@@ -36,7 +36,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe o 1º dia informado pelo usuario na Home.
         /// </summary>
-        public static string DataInicioSelecionada
+        public string DataInicioSelecionada
         {
             get;
             set;
@@ -44,7 +44,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe o ultimo dia informado pelo usuario na Home.
         /// </summary>
-        public static string DataFinalSelecionada
+        public string DataFinalSelecionada
         {
             get;
             set;
@@ -52,7 +52,7 @@ namespace WebPedidos
         /// <summary>
         /// Combo da Home, recebe a opção de período informada pelo o usuario
         /// </summary>
-        public static int DataSelecionada
+        public int DataSelecionada
         {
             get;
             set;
@@ -60,7 +60,7 @@ namespace WebPedidos
         /// <summary>
         /// Qtde de dias na opção "Personalizado" na pagina da Home..
         /// </summary>
-        public static int QtdeDias
+        public int QtdeDias
         {
             get;
             set;
@@ -68,7 +68,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe o valor total de pedidos no periodo informado.
         /// </summary>
-        public static double TotalPedido
+        public double TotalPedido
         {
             get;
             set;
@@ -76,7 +76,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe a mensagem de que o usuario deve realizar uma selação...
         /// </summary>
-        public static string
+        public string
             MensagemSeleciona
         {
             get;
@@ -85,7 +85,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe a mensagem de erro...
         /// </summary>
-        public static string MensagemErro
+        public string MensagemErro
         {
             get;
             set;
@@ -93,17 +93,17 @@ namespace WebPedidos
         /// <summary>
         /// Recebe a informação se a ditação rapida foi selecionada.
         /// </summary>
-        public static bool DitacaoRapida
+        public bool DitacaoRapida
         {
             get;
             set;
         }        
-        public static Double ValorSemIPI
+        public Double ValorSemIPI
         {
             get;
             set;
         }        
-        public static Double ValorComIPI
+        public Double ValorComIPI
         {
             get;
             set;
@@ -111,7 +111,7 @@ namespace WebPedidos
         /// <summary>
         /// Valor total pendente exibido na home.
         /// </summary>
-        public static Double TotalPendente
+        public Double TotalPendente
         {
             get;
             set;
@@ -119,7 +119,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe o valor total geral.
         /// </summary>
-        public static Double TotalTitGeral
+        public Double TotalTitGeral
         {
             get;
             set;
@@ -127,7 +127,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe o valor total pago.
         /// </summary>
-        public static Double TotalTitPago
+        public Double TotalTitPago
         {
             get;
             set;
@@ -135,7 +135,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe o valor total pago parcialmente.
         /// </summary>
-        public static Double TotalTitParc
+        public Double TotalTitParc
         {
             get;
             set;
@@ -143,7 +143,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe o tipo de Layout das telas...
         /// </summary>
-        public static int Tipo
+        public int Tipo
         {
             get;
             set;
@@ -151,7 +151,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe a familia selecionado no combo da tela de Catalogo
         /// </summary>
-        public static string Familia
+        public string Familia
         {
             get;
             set;
@@ -159,7 +159,7 @@ namespace WebPedidos
         /// <summary>
         /// Propriedade que recebe o valor da opção selecionada na pagina de Titulos
         /// </summary>
-        public static int OpcaoTitulo
+        public int OpcaoTitulo
         {
             get;
             set;
@@ -167,7 +167,7 @@ namespace WebPedidos
         /// <summary>
         /// Propriedade que recebe o valor 1 quando for um postback na pagina que solicita a senha do usuario
         /// </summary>
-        public static int PostBackPage
+        public int PostBackPage
         {
             get;
             set;
@@ -175,7 +175,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe o E-mail selecionado pelo usuario quando é enviado um E-mail
         /// </summary>
-        public static string Email_Cliente
+        public string Email_Cliente
         {
             get;
             set;
@@ -183,7 +183,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe o E-mail do Representante
         /// </summary>
-        public static string Email_Representante
+        public string Email_Representante
         {
             get;
             set;
@@ -191,7 +191,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe o valor do item selecioado no pop up do cliente
         /// </summary>
-        public static string ItemSelecionado
+        public string ItemSelecionado
         {
             get;
             set;
@@ -199,7 +199,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe o nome da página
         /// </summary>
-        public static string Pagina
+        public string Pagina
         {
             get;
             set;
@@ -207,7 +207,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe True se o cliente estiver ok para faturamento.
         /// </summary>
-        public static bool Liberado
+        public bool Liberado
         {
             get;
             set;
@@ -215,7 +215,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe o tipo de leitura da linha paga...blue/red
         /// </summary>
-        public static int TipoLeitura
+        public int TipoLeitura
         {
             get;
             set;
@@ -223,7 +223,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe a mensagem para exibição do informativo...
         /// </summary>
-        public static string Informativo
+        public string Informativo
         {
             get;
             set;
@@ -231,7 +231,7 @@ namespace WebPedidos
         /// <summary>
         /// Datas...
         /// </summary>
-        public static DateTime DataIniHome
+        public DateTime DataIniHome
         {
             get;
             set;
@@ -239,7 +239,7 @@ namespace WebPedidos
         /// <summary>
         /// Data Final HOME..
         /// </summary>
-        public static DateTime DataFimHome
+        public DateTime DataFimHome
         {
             get;
             set;
@@ -247,7 +247,7 @@ namespace WebPedidos
         /// <summary>
         /// Lista de Grupo selecioado na pagina de Titulo do Cliente..
         /// </summary>
-        public static string GrupoSelecionado
+        public string GrupoSelecionado
         {
             get;
             set;
@@ -255,7 +255,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe o tipo de titulo solicitado..Cliente/Cobrança
         /// </summary>
-        public static int TipoRelat
+        public int TipoRelat
         {
             get;
             set;
@@ -263,7 +263,7 @@ namespace WebPedidos
         /// <summary>
         /// Recebe a opção de bloqueio... 1- Apenas os clientes sem E-mail novo Cadastrado
         /// </summary>
-        public static int BloqueiaInclusao
+        public int BloqueiaInclusao
         {
             get;
             set;
@@ -271,12 +271,12 @@ namespace WebPedidos
         /// <summary>
         /// Datas Inicial e Final de Titulo
         /// </summary>
-        public static string DataIniTitulo
+        public string DataIniTitulo
         {
             get;
             set;
         }
-        public static string DataFimTitulo
+        public string DataFimTitulo
         {
             get;
             set;
@@ -284,7 +284,7 @@ namespace WebPedidos
         /// <summary>
         /// Filtro Cliente 1 à 1
         /// </summary>
-        public static string ClienteTitulo
+        public string ClienteTitulo
         {
             get;
             set;
@@ -292,7 +292,7 @@ namespace WebPedidos
         /// <summary>
         /// Filtro por Representante
         /// </summary>
-        public static string RepresTitulo
+        public string RepresTitulo
         {
             get;
             set;
@@ -300,17 +300,17 @@ namespace WebPedidos
         /// <summary>
         /// Variavel para SUM do total de itens do pedido
         /// </summary>
-        public static Double TotalItemPedido
+        public Double TotalItemPedido
         {
             get;
             set;
         }
-        public static int QtdeItemPedido
+        public int QtdeItemPedido
         {
             get;
             set;
         }
-        public static Double VolumeItemPedido
+        public Double VolumeItemPedido
         {
             get;
             set;

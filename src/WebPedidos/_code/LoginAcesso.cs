@@ -6,7 +6,7 @@ namespace WebPedidos
         /// <summary>
         /// Flag indica OK
         /// </summary>
-        public static bool
+        public bool
             Acesso
         {
             get;
@@ -15,7 +15,7 @@ namespace WebPedidos
         /// <summary>
         /// Propriedade para receber o nome do usuario de acesso
         /// </summary>
-        public static string
+        public string
             Usuario
         {
             get;
@@ -24,7 +24,7 @@ namespace WebPedidos
         /// <summary>
         /// Propriedade que recebe a senha de acesso 
         /// </summary>
-        public static string
+        public string
             Senha
         {
             get;
@@ -33,7 +33,7 @@ namespace WebPedidos
         /// <summary>
         /// Nome do usuario
         /// </summary>
-        public static string
+        public string
             NomeUsuario
         {
             get;
@@ -42,7 +42,7 @@ namespace WebPedidos
         /// <summary>
         /// Propriedade com o pergil do usuario ID
         /// </summary>
-        public static string
+        public string
             CodPerfil
         {
             get;
@@ -51,7 +51,7 @@ namespace WebPedidos
         /// <summary>
         /// Propriedade com o nome do Perfil
         /// </summary>
-        public static string
+        public string
             DescPerfil
         {
             get;
@@ -60,7 +60,7 @@ namespace WebPedidos
         /// <summary>
         /// Propriedade com o codigo do representante quando for Representante/representante cliente
         /// </summary>
-        public static string
+        public string
             RepresCodigo
         {
             get;
@@ -69,7 +69,7 @@ namespace WebPedidos
         /// <summary>
         /// Descrição do Representante
         /// </summary>
-        public static string
+        public string
             RepresRazao
         {
             get;
@@ -78,7 +78,7 @@ namespace WebPedidos
         /// <summary>
         /// Código da equipe quando for Repres/Representante do cliente
         /// </summary>
-        public static string
+        public string
             CodEquipe
         {
             get;
@@ -87,7 +87,7 @@ namespace WebPedidos
         /// <summary>
         /// Descrição da Equipe
         /// </summary>
-        public static string
+        public string
             DescEquipe
         {
             get;
@@ -96,7 +96,7 @@ namespace WebPedidos
         /// <summary>
         /// Responsável da Equipe
         /// </summary>
-        public static string
+        public string
             RespEquipe
         {
             get;
@@ -105,7 +105,7 @@ namespace WebPedidos
         /// <summary>
         /// Codigo da Regional
         /// </summary>
-        public static string
+        public string
             CodRegional
         {
             get;
@@ -114,19 +114,19 @@ namespace WebPedidos
         /// <summary>
         /// Nome da regional
         /// </summary>
-        public static string
+        public string
             DescRegional
         {
             get;
             set;
         }
-        public static string
+        public string
             RespRegional
         {
             get;
             set;
         }
-        public static string
+        public string
             TipoPerfil
         {
             get;

@@ -7,174 +7,174 @@ namespace WebPedidos
     {
         #region [Propriedades]
         /* ID's gerados */
-        public static string
+        public string
         CodCli_Web
         {
             get;
             set;
         }
-        public static string
+        public string
         CodCli_Renlara
         {
             get;
             set;
         }
         /* Nomes */
-        public static string
+        public string
         Razao_Social
         {
             get;
             set;
         }
-        public static string
+        public string
         Nome_Fantasia
         {
             get;
             set;
         }
         /* Contatos */
-        public static string
+        public string
         Contato
         {
             get;
             set;
         }
-        public static string
+        public string
         Fone_01
         {
             get;
             set;
         }
-        public static string
+        public string
         Fone_02
         {
             get;
             set;
         }
         /* Endereço */
-        public static string
+        public string
         Endereco
         {
             get;
             set;
         }
-        public static string
+        public string
         Bairro
         {
             get;
             set;
         }
-        public static string
+        public string
         CEP
         {
             get;
             set;
         }
-        public static string
+        public string
         Municipio
         {
             get;
             set;
         }
-        public static string
+        public string
         Estado
         {
             get;
             set;
         }
         /* Informações adicionais */
-        public static string
+        public string
         Segmento
         {
             get;
             set;
         }
-        public static string
+        public string
         Tipo_Pessoa
         {
             get;
             set;
         }
         /* Documentos / Legais */
-        public static string
+        public string
         CNPJ
         {
             get;
             set;
         }
-        public static string
+        public string
         CPF
         {
             get;
             set;
         }
-        public static string
+        public string
         IE
         {
             get;
             set;
         }
-        public static string
+        public string
         RG
         {
             get;
             set;
         }
-        public static string
+        public string
         Insc_Municipal
         {
             get;
             set;
         }
-        public static string
+        public string
         Insc_ProdRural
         {
             get;
             set;
         }
-        public static string
+        public string
         Suframa
         {
             get;
             set;
         }
         /* Data de aber/nasc */
-        public static string
+        public string
         Data_Aber_Nasc
         {
             get;
             set;
         }
         /* E-mail principal */
-        public static string
+        public string
         Email
         {
             get;
             set;
         }
         /* E-mail para envio de Notificação do Workflow */
-        public static string
+        public string
         Email_WorkFlow
         {
             get;
             set;
         }
         /* Status (ATIVO = '1'/ INATIVO' = '2' */
-        public static string
+        public string
         Status
         {
             get;
             set;
         }
         /* Bloqueio de Pedidos */
-        public static bool 
+        public bool 
             Liberado
         {
             get;
             set;
         }    
         /* Usuário que efetuou o cadastro */
-        public static string
+        public string
             usuario
         {
             get;
@@ -182,50 +182,50 @@ namespace WebPedidos
         }
         /* Endereço de cobrança */
         /* Contatos */
-        public static string
+        public string
         Endereco_Cob
         {
             get;
             set;
         }
-        public static string
+        public string
         Contato_Cob
         {
             get;
             set;
         }
-        public static string
+        public string
         Fone_01_Cob
         {
             get;
             set;
         }
-        public static string
+        public string
         Fone_02_Cob
         {
             get;
             set;
         }
         /* Endereço */
-        public static string
+        public string
         Bairro_Cob
         {
             get;
             set;
         }
-        public static string
+        public string
         Cep_Cob
         {
             get;
             set;
         }
-        public static string
+        public string
         Municipio_Cob
         {
             get;
             set;
         }
-        public static string
+        public string
         Estado_Cob
         {
             get;
@@ -233,64 +233,64 @@ namespace WebPedidos
         }
         /* Endereço de Entrega */
         /* Contatos */
-        public static string
+        public string
         Endereco_Ent
         {
             get;
             set;
         }
-        public static string
+        public string
         Contato_Ent
         {
             get;
             set;
         }
-        public static string
+        public string
         Fone_01_Ent
         {
             get;
             set;
         }
-        public static string
+        public string
         Fone_02_Ent
         {
             get;
             set;
         }
         /* Endereço */
-        public static string
+        public string
         Bairro_Ent
         {
             get;
             set;
         }
-        public static string
+        public string
         Cep_Ent
         {
             get;
             set;
         }
-        public static string
+        public string
         Municipio_Ent
         {
             get;
             set;
         }
-        public static string
+        public string
         Estado_Ent
         {
             get;
             set;
         }
 
-        public static string
+        public string
         CondPag
         {
             get;
             set;
         }
         /*Modelo do pedido de venda*/
-        public static string
+        public string
         ModeloPedVend
         {
             get;
@@ -298,13 +298,13 @@ namespace WebPedidos
         }
         /* Tipo de Venda parametrizado na tela de Preferências. Usado para o Filtro de 
          * produtos no catalogo (Pedidos e Consulata de Catalogo*/
-        public static string
+        public string
         TipoVenda
         {
             get;
             set;
         }
-        public static string 
+        public string 
             Repres
         {
             get;

@@ -7,131 +7,131 @@ namespace WebPedidos
     {
         #region [Propriedades]
         /* ID */
-        public static string 
+        public string 
             NumPed_Web  
             {
             get;
             set;
             }
-        public static string
+        public string
             NumPed_Renlara
         {
             get;
             set;
         }
-        public static string
+        public string
             NumLancto_Renlara
         {
             get;
             set;
         }
-        public static string
+        public string
             ItemPed
         {
             get;
             set;
         }
         /* Relacionamento ao Produto */
-        public static string 
+        public string 
             CodigoProduto         
             {
             get;
             set;
             }
-        public static string 
+        public string 
             DescricaoProduto
         {
             get;
             set;
         }
-        public static string 
+        public string 
             Qtde
         {
             get;
             set;
         }
-        public static string 
+        public string 
             PrVenda_Unitario
         {
             get;
             set;
         }
-        public static string 
+        public string 
             PrVenda_Unitario_Liq
         {
             get;
             set;
         }
-        public static string 
+        public string 
             Porcent_Desconto
         {
             get;
             set;
         }
-        public static string 
+        public string 
             Valor_Item
         {
             get;
             set;
         }
-        public static string 
+        public string 
             Valor_Desconto
         {
             get;
             set;
         }
-        public static string 
+        public string 
             Valor_Item_Liq
         {
             get;
             set;
         }
-        public static string
+        public string
             ListaPreco
         {
             get;
             set;
         }
         /* Caso o frete não esteja incluso no valor do produto (checkbox off) */        
-        public static string 
+        public string 
             FretenoItem
         {
             get;        
             set;
         }
-        public static string 
+        public string 
             ObsItem
         {
             get;
             set;
         }
         /*Campos utilizados em outros projetos com a tabela itens pedido*/
-        public static string 
+        public string 
             Referencia
         {
             get;
             set;
         }
-        public static string
+        public string
             Banho
         {
             get;
             set;
         }
-        public static string 
+        public string 
             Acabamento
         {
             get;
             set;
         }
-        public static int 
+        public int 
             Tamanho
         {
             get;
             set;
         }
         /*Usado caso a tela de Produtos esteja configurada como popup*/
-        public static string
+        public string
             PesqUsuario
         {
             get;

@@ -7,139 +7,139 @@ namespace WebPedidos
     {
         #region [Propriedades]
         /*ID*/
-        public static string 
+        public string 
             NumPed_Web  
             {
             get;
             set;
             }
-        public static string
+        public string
             NumPed_Renlara
         {
             get;
             set;
         }
-        public static string
+        public string
             NumLancto_Renlara
         {
             get;
             set;
         }        
         /* Relacionamentos */
-        public static string 
+        public string 
             Codigo_Cliente
             {
             get;
             set;
             }
-        public static string 
+        public string 
             Nome_Cliente
         {
             get;
             set;
         }
-        public static string 
+        public string 
             Codigo_Representante
         {
             get;
             set;
         }
-        public static string
+        public string
             Nome_Representante
         {
             get;
             set;
         }    
         /* Número do pedido de compra do cliente (indicar na nota fiscal de venda) */
-        public static string
+        public string
             SeuPedido
         {
             get;
             set;
         }        
-        public static string
+        public string
             Status
         {
             get;
             set;
         }
-        public static string
+        public string
             Data_Cadastro
         {
             get;
             set;
         }        
         /* Condição de Pagamento */
-        public static string 
+        public string 
             CondPag
         {
             get;
             set;
         }
         /* Descrição da Cond Pag */
-        public static string 
+        public string 
             ConPag_Descricao
         {
             get;
             set;
         }        
-        public static string 
+        public string 
             Vlr_Total
         {
             get;
             set;
         }        
-        public static string 
+        public string 
             Vlr_Total_Liquido
         {
             get;
             set;
         }
-        public static string
+        public string
             Observacao
         {
             get;
             set;
         }
-        public static byte
+        public byte
             CobrarFrete
         {
             get;
             set;
         }
         /*Campos utilizados em outros projetos com a tabela itens pedido*/
-        public static string
+        public string
             Codigo_Empresa
         {
             get;
             set;
         }
         /* Pessoa que efetuou a compra, na tela de inclusão de pedido */
-        public static string
+        public string
             Comprador
         {
             get;
             set;
         }
-        public static byte
+        public byte
             Impresso
         {
             get;
             set;
         }     
-        public static byte
+        public byte
             Ped_RY
         {
             get;
             set;
         }
-        public static byte 
+        public byte 
             PodeAlterar
         {
             get;
             set;
         }
-        public static byte
+        public byte
             Encomenda
         {
             get;
@@ -147,14 +147,14 @@ namespace WebPedidos
         }
         /* Tipo de Venda parametrizado na tela de Preferências. Usado para o Filtro de 
          * grupo de produtos nas telas de Pedidos e Consulata de Catalogo*/
-        public static string
+        public string
             TipoVenda
         {
             get;
             set;
         }
         /* Modelo do pedido de venda */
-        public static string
+        public string
             Modelo
         {
             get;
