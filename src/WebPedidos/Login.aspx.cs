@@ -112,11 +112,11 @@ namespace WebPedidos
                 string NomeUsuario = string.Empty;
                 string StrNome = HttpContext.Current.Session["LoginAcesso.NomeUsuario"].ToString();
 
-                foreach (char NomeColuna in StrNome)
+                foreach (char Letra in StrNome)
                 {
                     if (CountNome <= 10)
                     {
-                        NomeUsuario = NomeUsuario + NomeColuna;
+                        NomeUsuario = NomeUsuario + Letra;
                     }
                     
                     CountNome = CountNome + 1;

@@ -32,11 +32,11 @@ namespace WebPedidos.Security
         protected void CarregaFamilia()
         {
             SelectCommando = "Select * From Web_FamiliaItem";
-            DataSet DtS_NomeCL = new DataSet();
-            DtS_NomeCL = comandosql.RetornaDataSet(SelectCommando);
-            if (DtS_NomeCL != null)
+            DataSet DtS_Familia = new DataSet();
+            DtS_Familia = comandosql.RetornaDataSet(SelectCommando);
+            if (DtS_Familia != null)
             {
-                this.DropDownList_Catalogo.DataSource = DtS_NomeCL.Tables[0].DefaultView;
+                this.DropDownList_Catalogo.DataSource = DtS_Familia.Tables[0].DefaultView;
                 this.DropDownList_Catalogo.DataBind();
             }
         }
@@ -171,8 +171,8 @@ namespace WebPedidos.Security
 
         protected void ImageButton1_Click(object sender, ImageClickEventArgs e)
         {
-            ImageButton D = sender as ImageButton;
-            string URL = D.ImageUrl;
+            ImageButton Botao = sender as ImageButton;
+            string URL = Botao.ImageUrl;
             this.Image_Modelo.ImageUrl = URL;
         }
 

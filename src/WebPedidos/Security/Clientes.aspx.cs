@@ -194,11 +194,11 @@ namespace WebPedidos
                 return;
             }
 
-            DataSet DsTabPreco = ConsultaDataSet(StrSql.ToString(), spDocumento);
+            DataSet DsCliente = ConsultaDataSet(StrSql.ToString(), spDocumento);
 
-            if (DsTabPreco != null)
+            if (DsCliente != null)
             {
-                if (DsTabPreco.Tables[0].Rows.Count > 0)
+                if (DsCliente.Tables[0].Rows.Count > 0)
                 {
                     ExibirMensagem("Cliente já cadastrado !");
                     return;

@@ -118,8 +118,8 @@ namespace WebPedidos
                                 Session["TabPedido.Vlr_Total_Liquido"] = Convert.ToString(Registro["Vlr_Total_Liquido"]);
                                 TextBox_Obs.Text = Session["TabPedido.Observacao"].ToString();
                                 TextBox_NumPed.Text = Session["TabItemPed.NumPed_Web"].ToString();
-                                var vazio = Session["TabItemPed.NumPed_Asix"].ToString();
-                                if (vazio != "" && Convert.ToInt64(Session["TabItemPed.NumPed_Asix"]) <= 0)
+                                var NumPedAsix = Session["TabItemPed.NumPed_Asix"].ToString();
+                                if (NumPedAsix != "" && Convert.ToInt64(Session["TabItemPed.NumPed_Asix"]) <= 0)
                                 {
                                     Session["TabItemPed.NumPed_Asix"] = "0";
                                 }
@@ -276,12 +276,12 @@ namespace WebPedidos
                 Session["TabItemPed.Porcent_Desconto"] = "0";
                 Session["TabItemPed.Valor_Desconto"] = "0";
                 Session["TabItemPed.FretenoItem"] = "0";
-                decimal desconto = 0;
-                desconto = Convert.ToDecimal(Session["TabItemPed.Qtde"]) * Convert.ToDecimal(Session["TabItemPed.PrVenda_Unitario_Liq"]);
-                Session["TabItemPed.Valor_Item_Liq"] = Convert.ToString(desconto);
-                TextBox_VlrTotal_Liq.Text = string.Format("{0:N}", desconto);
-                desconto = Convert.ToDecimal(Session["TabItemPed.Qtde"]) * Convert.ToDecimal(Session["TabItemPed.PrVenda_Unitario"]);
-                Session["TabItemPed.Valor_Item"] = Convert.ToString(desconto);
+                decimal valorItem = 0;
+                valorItem = Convert.ToDecimal(Session["TabItemPed.Qtde"]) * Convert.ToDecimal(Session["TabItemPed.PrVenda_Unitario_Liq"]);
+                Session["TabItemPed.Valor_Item_Liq"] = Convert.ToString(valorItem);
+                TextBox_VlrTotal_Liq.Text = string.Format("{0:N}", valorItem);
+                valorItem = Convert.ToDecimal(Session["TabItemPed.Qtde"]) * Convert.ToDecimal(Session["TabItemPed.PrVenda_Unitario"]);
+                Session["TabItemPed.Valor_Item"] = Convert.ToString(valorItem);
             }
             catch (Exception er1)
             {
@@ -784,14 +784,14 @@ namespace WebPedidos
             try
             {
                 TextBox quantidade;
-                foreach (GridViewRow mynew in this.GridView_Grade.Rows)
+                foreach (GridViewRow linha in this.GridView_Grade.Rows)
                 {
-                    if (mynew.RowType == DataControlRowType.DataRow)
+                    if (linha.RowType == DataControlRowType.DataRow)
                     {
-                        quantidade = (TextBox)mynew.FindControl("TextBox_Grade");
-                        string produto = GridView_Grade.Rows[mynew.RowIndex].Cells[0].Text;
-                        string referencia = GridView_Grade.Rows[mynew.RowIndex].Cells[1].Text;
-                        string colecao = GridView_Grade.Rows[mynew.RowIndex].Cells[2].Text;
+                        quantidade = (TextBox)linha.FindControl("TextBox_Grade");
+                        string produto = GridView_Grade.Rows[linha.RowIndex].Cells[0].Text;
+                        string referencia = GridView_Grade.Rows[linha.RowIndex].Cells[1].Text;
+                        string colecao = GridView_Grade.Rows[linha.RowIndex].Cells[2].Text;
                         InsereValorPedidoPv(produto, referencia, colecao, quantidade.Text);
                     }
                 }
@@ -859,11 +859,11 @@ namespace WebPedidos
                 if (Convert.ToBoolean(Session["Gerais.DitacaoRapida"]) == false)
                 {
                     //** verifico quantidade digitada *******
-                    foreach (GridViewRow mynew in this.GridView_Grade.Rows)
+                    foreach (GridViewRow linha in this.GridView_Grade.Rows)
                     {
-                        if (mynew.RowType == DataControlRowType.DataRow)
+                        if (linha.RowType == DataControlRowType.DataRow)
                         {
-                            quantidade = (TextBox)mynew.FindControl("TextBox_Grade");
+                            quantidade = (TextBox)linha.FindControl("TextBox_Grade");
                             if (quantidade.Text != "")
                             {
                                 QtdeInformada += Convert.ToDouble(quantidade.Text);
@@ -877,14 +877,14 @@ namespace WebPedidos
                         return;
                     }
                     //** grava iten pedido
-                    foreach (GridViewRow mynew in this.GridView_Grade.Rows)
+                    foreach (GridViewRow linha in this.GridView_Grade.Rows)
                     {
-                        if (mynew.RowType == DataControlRowType.DataRow)
+                        if (linha.RowType == DataControlRowType.DataRow)
                         {
-                            quantidade = (TextBox)mynew.FindControl("TextBox_Grade");
-                            Produto = GridView_Grade.Rows[mynew.RowIndex].Cells[0].Text;
-                            Referencia = GridView_Grade.Rows[mynew.RowIndex].Cells[1].Text;
-                            Colecao = GridView_Grade.Rows[mynew.RowIndex].Cells[2].Text;
+                            quantidade = (TextBox)linha.FindControl("TextBox_Grade");
+                            Produto = GridView_Grade.Rows[linha.RowIndex].Cells[0].Text;
+                            Referencia = GridView_Grade.Rows[linha.RowIndex].Cells[1].Text;
+                            Colecao = GridView_Grade.Rows[linha.RowIndex].Cells[2].Text;
                             InsereValorPedidoPv(Produto, Referencia, Colecao, quantidade.Text);
                         }
                     }
@@ -1393,7 +1393,7 @@ namespace WebPedidos
         }
         private int CancelaItemPed(string Item)
         {
-            int obj = 0;
+            int retorno = 0;
             try
             {
                 StrSql.Clear();
@@ -1408,7 +1408,7 @@ namespace WebPedidos
                         comandosql.ExecutaComandoSQL(StrSql.ToString());
                         StrSql.Clear();
                         StrSql.Append("Delete From Web_ItemPed Where NumPed_Web = '" + TrataAspas(TextBox_NumPed.Text) + "' and ItemPed = '" + TrataAspas(Item) + "'");
-                        obj = comandosql.ExecutaComandoSQL(StrSql.ToString());
+                        retorno = comandosql.ExecutaComandoSQL(StrSql.ToString());
                         LimparTela();
                         TotalizaItensPedido();
                         CarregaItensPedido();
@@ -1420,9 +1420,9 @@ namespace WebPedidos
             {
                 Session["Gerais.MensagemErro"] = er1.Message;
                 Response.Redirect("Erro.aspx");
-                return obj;
+                return retorno;
             }
-            return obj;
+            return retorno;
         }
         protected void RecalculaPedido()
         {
@@ -1434,11 +1434,11 @@ namespace WebPedidos
                 //** Soma todos os itens, não só os da página do grid
                 GridView_Item.AllowPaging = false;
                 CarregaItensPedido();
-                foreach (GridViewRow mynew in this.GridView_Item.Rows)
+                foreach (GridViewRow linha in this.GridView_Item.Rows)
                 {
-                    if (mynew.RowType == DataControlRowType.DataRow)
+                    if (linha.RowType == DataControlRowType.DataRow)
                     {
-                        valor = GridView_Item.Rows[mynew.RowIndex].Cells[8].Text;
+                        valor = GridView_Item.Rows[linha.RowIndex].Cells[8].Text;
                         novototal += Convert.ToDouble(valor);
                     }
                 }
@@ -1563,12 +1563,12 @@ namespace WebPedidos
 
         protected void GridView_Item_RowDataBound(object sender, GridViewRowEventArgs e)
         {
-            decimal desconto = Convert.ToDecimal(Session["Gerais.TotalItemPedido"].ToString());
+            decimal total = Convert.ToDecimal(Session["Gerais.TotalItemPedido"].ToString());
             if (e.Row.RowType == DataControlRowType.Footer)
             {
                 e.Row.Cells[1].Text = string.Format("{0:00}", Convert.ToInt32(Session["Gerais.QtdeItemPedido"].ToString()));
                 e.Row.Cells[5].Text = Session["Gerais.VolumeItemPedido"].ToString();
-                e.Row.Cells[8].Text = desconto.ToString("C2");
+                e.Row.Cells[8].Text = total.ToString("C2");
             }
         }
 
