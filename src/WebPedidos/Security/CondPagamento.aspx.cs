@@ -67,8 +67,7 @@ namespace WebPedidos
             DateTime hoje = Convert.ToDateTime(HttpContext.Current.Session["Gerais.DataAtual"]);
             DateTime date1Sem = hoje.AddDays(-7); 
 
-            DateTime hoje30 = Convert.ToDateTime(HttpContext.Current.Session["Gerais.DataAtual"]);
-            DateTime date1Mes = hoje30.AddDays(-30); 
+            DateTime date1Mes = hoje.AddDays(-30); 
 
             LimpaTela();
 

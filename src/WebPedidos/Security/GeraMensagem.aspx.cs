@@ -96,7 +96,7 @@ namespace WebPedidos.Security
                     {
                         StrSql.Append("Select Usuario from Web_GrupoMensagem ");
                         StrSql.Append(" Inner Join Web_GrupoMensagemUsu on Grupo = CodigoGrupo");
-                        StrSql.Append (" Where CodigoGrupo = '" + Convert.ToString(GrupoSelect).Replace("'", "''") + "'");
+                        StrSql.Append (" Where CodigoGrupo = '" + GrupoSelect.Replace("'", "''") + "'");
                         DataSet ds = comandosql.RetornaDataSet(StrSql.ToString());
 
                         try
@@ -253,7 +253,7 @@ namespace WebPedidos.Security
                 Session["TabItemPed.PesqUsuario"] = String.Empty;
                 if (TextBox_usuario.Text != "")
                 {
-                    Session["TabItemPed.PesqUsuario"] = Convert.ToString(TextBox_usuario.Text);
+                    Session["TabItemPed.PesqUsuario"] = TextBox_usuario.Text;
                     PreencheGrid();
                 }
             }

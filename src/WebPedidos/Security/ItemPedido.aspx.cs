@@ -338,7 +338,7 @@ namespace WebPedidos
         {
             if (TextBox_CodProd.Text != "")
             {
-                Session["TabItemPed.CodigoProduto"] = Convert.ToString(TextBox_CodProd.Text);
+                Session["TabItemPed.CodigoProduto"] = TextBox_CodProd.Text;
                 GridView_Grade.DataSource = null;
                 GridView_Grade.DataBind();
                 if (CheckBox_DigRapida.Checked == false)  //** Verificar se esta filtrando por codigo ou grade
@@ -995,7 +995,7 @@ namespace WebPedidos
                             string ValorGerado = comandosql.RetornaValor("Select Max(ItemPed) as ValorGerado From Web_ItemPed Where NumPed_Web = '" + TrataAspas(Session["TabItemPed.NumPed_Web"].ToString()) + "'");
                             string novocodigo = GeraNovoCodigoAlpha(ValorGerado.Substring(0, 1), ValorGerado.Substring(1, 1));
                             Session["TabItemPed.ItemPed"] = novocodigo;
-                            comandosql.RetornaInclusaoItemPedido(Convert.ToString(TextBox_NumPed.Text),
+                            comandosql.RetornaInclusaoItemPedido(TextBox_NumPed.Text,
                                                                  Session["TabItemPed.NumPed_Asix"].ToString(),
                                                                  Session["TabItemPed.NumLancto_Asix"].ToString(),
                                                                  Session["TabItemPed.ItemPed"].ToString(), //** item do lancamento
@@ -1056,10 +1056,10 @@ namespace WebPedidos
                                 StrSql.Append(" Where NumPed_web = '" + TrataAspas(TextBox_NumPed.Text) + "'");
                                 StrSql.Append("  And Codigoproduto = '" + TrataAspas(TextBox_CodProd.Text) + "'");
                                 comandosql.ExecutaComandoSQL(StrSql.ToString(),
-                                                             new SqlParameter("@Qtde", Moeda(Convert.ToString(TextBox_Qtde.Text))),
-                                                             new SqlParameter("@Valor_Item_Liq", Moeda(Convert.ToString(TextBox_VlrTotal_Liq.Text))),
-                                                             new SqlParameter("@PrVenda_Unitario", Moeda(Convert.ToString(TextBox_PrUnitario_Liq.Text))),
-                                                             new SqlParameter("@PrVenda_Unitario_Liq", Moeda(Convert.ToString(TextBox_PrUnitario_Ipi.Text))));
+                                                             new SqlParameter("@Qtde", Moeda(TextBox_Qtde.Text)),
+                                                             new SqlParameter("@Valor_Item_Liq", Moeda(TextBox_VlrTotal_Liq.Text)),
+                                                             new SqlParameter("@PrVenda_Unitario", Moeda(TextBox_PrUnitario_Liq.Text)),
+                                                             new SqlParameter("@PrVenda_Unitario_Liq", Moeda(TextBox_PrUnitario_Ipi.Text)));
                             }
                         }
                         else
@@ -1348,8 +1348,7 @@ namespace WebPedidos
                     else
                     {
                         string ValorGerado = comandosql.RetornaValor("Select Max(ItemPed) as ValorGerado From Web_ListaPV Where NumPed_Web = '" + TrataAspas(TextBox_NumPed.Text) + "'");
-                        string novocodigo = GeraNovoCodigoAlpha(ValorGerado.Substring(0, 1), ValorGerado.Substring(1, 1));
-                        ValorGerado = novocodigo;
+                        ValorGerado = GeraNovoCodigoAlpha(ValorGerado.Substring(0, 1), ValorGerado.Substring(1, 1));
                         try
                         {
                             comandosql.RetornaInclusaoItemPedidoPV(TextBox_NumPed.Text, Session["TabItemPed.NumPed_Asix"].ToString(),
@@ -1362,8 +1361,7 @@ namespace WebPedidos
                 else
                 {
                     string ValorGerado = comandosql.RetornaValor("Select Max(ItemPed) as ValorGerado From Web_ListaPV Where NumPed_Web = '" + TrataAspas(TextBox_NumPed.Text) + "'");
-                    string novocodigo = GeraNovoCodigoAlpha(ValorGerado.Substring(0, 1), ValorGerado.Substring(1, 1));
-                    ValorGerado = novocodigo;
+                    ValorGerado = GeraNovoCodigoAlpha(ValorGerado.Substring(0, 1), ValorGerado.Substring(1, 1));
                     try
                     {
                         comandosql.RetornaInclusaoItemPedidoPV(TextBox_NumPed.Text, Session["TabItemPed.NumPed_Asix"].ToString(),
@@ -1510,7 +1508,7 @@ namespace WebPedidos
             if (TextBox_Descricao.Text != "")
             {
                 Session["TabItemPed.CodigoProduto"] = "";
-                Session["TabItemPed.DescricaoProduto"] = Convert.ToString(TextBox_Descricao.Text);
+                Session["TabItemPed.DescricaoProduto"] = TextBox_Descricao.Text;
                 if (CheckBox_DigRapida.Checked == false)  //** Verificar se esta filtrando por codigo ou grade
                 {
                     PreencheGrid(2);

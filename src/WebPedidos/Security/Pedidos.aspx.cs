@@ -321,7 +321,6 @@ namespace WebPedidos
 
                         DropDownList_Cli.SelectedIndex = DropDownList_Cli.Items.IndexOf(DropDownList_Cli.Items.FindByValue(HttpContext.Current.Session["TabPedido.Codigo_Cliente"].ToString()));
                         HttpContext.Current.Session["TabCli.CodCli_Asix"] = (Convert.ToString(HttpContext.Current.Session["TabPedido.Codigo_Cliente"]));
-                        HttpContext.Current.Session["TabPedido.Codigo_Cliente"].ToString();
                         if (Convert.ToInt32(HttpContext.Current.Session["TabPedido.Encomenda"]) == 1)
                         {
                             RB_Encomenda.Checked = true;

@@ -186,7 +186,7 @@ namespace WebPedidos
                             {
                                 DataRow addRow = dsMes.Tables[0].NewRow();
                                 addRow["Data"] = row["Data"];
-                                addRow["Total"] = (object)Convert.ToDecimal(row2["Total"]);
+                                addRow["Total"] = Convert.ToDecimal(row2["Total"]);
                                 addRow["Quota"] = Convert.ToDecimal(row["Valor"]);
 
                                 dsMes.Tables[0].Rows.Add(addRow);
@@ -420,7 +420,6 @@ namespace WebPedidos
 
         protected void Button_Novo_Click(object sender, EventArgs e)
         {
-            string tipo = HttpContext.Current.Session["LoginAcesso.TipoPerfil"].ToString();
             if (HttpContext.Current.Session["LoginAcesso.TipoPerfil"].ToString() == "R" | HttpContext.Current.Session["LoginAcesso.TipoPerfil"].ToString() == "A")
             {
                 HttpContext.Current.Session["TabPedido.NumPed_Asix"] = String.Empty;
@@ -496,12 +495,9 @@ namespace WebPedidos
         private string TiraCaractereWeb(String Campo)
         {
             string myRetorno = String.Empty;
-            char letra;
 
-            foreach (char item in Campo)
+            foreach (char letra in Campo)
             {
-                letra = item;
-
                 //Mantém apenas letras, números e espaços
                 if (Char.IsLetter(letra) | Char.IsNumber(letra) | Char.IsWhiteSpace(letra))
                 {

@@ -14,8 +14,8 @@ namespace WebPedidos.Security
 
             if (!Page.IsPostBack)
             {
-                TxtDataIni.Text = Convert.ToDateTime(Session["Gerais.DataAtual"]).ToString("yyyy-MM-dd"); ;
-                TxtDataFim.Text = Convert.ToDateTime(Session["Gerais.DataAtual"]).ToString("yyyy-MM-dd"); ;
+                TxtDataIni.Text = Convert.ToDateTime(Session["Gerais.DataAtual"]).ToString("yyyy-MM-dd");
+                TxtDataFim.Text = Convert.ToDateTime(Session["Gerais.DataAtual"]).ToString("yyyy-MM-dd");
                 Session["Gerais.DataInicioSelecionada"] = TxtDataIni.Text;
                 Session["Gerais.DataFinalSelecionada"] = TxtDataFim.Text;
 

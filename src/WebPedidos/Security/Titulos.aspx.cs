@@ -296,10 +296,8 @@ namespace WebPedidos
                     e.Row.Cells[6].Text = TPago.ToString("N2");
                     e.Row.Cells[5].Text = TParc.ToString("N2");
                 }
-                catch (Exception msg)
-                {
-                    string msgproblema = msg.Message;
-                }
+                catch (Exception)
+                { }
             }
         }
 

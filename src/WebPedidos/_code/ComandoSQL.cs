@@ -39,9 +39,8 @@ namespace WebPedidos
 
                     return vDs;
                 }
-                catch (Exception exc)
+                catch
                 {
-                    string retorno = exc.Message;
                     return null;
                 }
                 finally
@@ -88,9 +87,8 @@ namespace WebPedidos
                     return vDt;
 
                 }
-                catch (Exception exc)
+                catch
                 {
-                    string retorno = exc.Message;
                     return null;
                 }
                 finally
@@ -358,9 +356,8 @@ namespace WebPedidos
                 {
                     retorno = LCmd.ExecuteNonQuery();
                 }
-                catch (Exception exc)
+                catch
                 {
-                    string retorno_erro = exc.Message;
                     retorno = 0;
                 }
                 finally
@@ -431,9 +428,8 @@ namespace WebPedidos
                 {
                     retorno = LCmd.ExecuteNonQuery();
                 }
-                catch (Exception exc)
+                catch
                 {
-                    string retorno_erro = exc.Message;
                     retorno = 0;
                 }
                 finally
@@ -531,9 +527,8 @@ namespace WebPedidos
                 {
                     retorno = LCmd.ExecuteNonQuery();
                 }
-                catch (Exception exc)
+                catch
                 {
-                    string retorno_erro = exc.Message;
                     retorno = 0;
                 }
                 finally
@@ -820,7 +815,7 @@ namespace WebPedidos
             SqlParameter lDate = new SqlParameter();
             lDate.ParameterName = "@Date";
             lDate.SqlDbType = System.Data.SqlDbType.Date;
-            lDate.Value = string.Format("{0:yyyy/MM/dd HH:mm:ss}", Convert.ToDateTime(System.DateTime.Now));
+            lDate.Value = string.Format("{0:yyyy/MM/dd HH:mm:ss}", System.DateTime.Now);
 
             SqlConnection.ClearAllPools();
             Conexao objConexao;
@@ -838,7 +833,6 @@ namespace WebPedidos
             {
                 string Mime = Path.GetExtension(Anexo.PostedFile.FileName).ToLower();
 
-                string Mime2 = Mime;
                 byte[] Arquivo = new byte[Anexo.PostedFile.InputStream.Length];
                 string nomeArquivo = Anexo.FileName;
 
@@ -856,16 +850,15 @@ namespace WebPedidos
                 LCmd.Parameters.AddWithValue("@Mensagem", (Mensagem));
                 LCmd.Parameters.AddWithValue("@Lido", false);
                 LCmd.Parameters.AddWithValue("@Anexo", (Arquivo));
-                LCmd.Parameters.AddWithValue("@Mime", (Mime2));
+                LCmd.Parameters.AddWithValue("@Mime", (Mime));
                 LCmd.Parameters.AddWithValue("@NomeAnexo", (nomeArquivo));
 
                 try
                 {
                     retorno = LCmd.ExecuteNonQuery();
                 }
-                catch (Exception exc)
+                catch
                 {
-                    string retorno_erro = exc.Message;
                     retorno = 0;
                 }
                 finally
@@ -958,9 +951,8 @@ namespace WebPedidos
                 {
                     System.IO.File.Delete(Arquivo);
                 }
-                catch (Exception exc)
+                catch
                 {
-                    exc.Message.ToString();
                 }
             }
 

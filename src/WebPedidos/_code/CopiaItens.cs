@@ -11,8 +11,6 @@ public class CopiaItens
 
     public DataSet GetCopiaItens()
     {
-        Convert.ToDateTime(HttpContext.Current.Session["Gerais.DataInicioSelecionada"]);
-		Convert.ToDateTime(HttpContext.Current.Session["Gerais.DataFinalSelecionada"]);
 	    string StrSql = "Select I.ItemPed,I.CodigoProduto,P.Descricao,I.PrVenda_Unitario,I.PrVenda_Unitario_Liq,I.Qtde,I.Valor_Item_Liq,I.Valor_Item From Web_ItemPed as I";
                 StrSql +=  " Inner Join Web_Produtos as P on P.Codigo_Asix = I.CodigoProduto";
                 StrSql += " where I.NumPed_Web = @NumPed_Web";

@@ -28,11 +28,11 @@ public class PedidosList
 
         
         
-        StrSql = StrSql.ToString() + "Select CONVERT(nvarchar(10),  Web_Pedido.Data_Cadastro, 111) as Data_Cadastro, Codigo_Representante, SUM(vlr_total_liquido) as ValorTotal, MIN(web_representante.Razao) as Razao from Web_Pedido";
-        StrSql = StrSql.ToString() + " Inner Join Web_Representante on Web_Representante.Codigo = Web_Pedido.Codigo_Representante";
-        StrSql = StrSql.ToString() + " Where  CONVERT(nvarchar(10),  Web_Pedido.Data_Cadastro, 111) >= '" + spData.Value + "' And CONVERT(nvarchar(10),  Web_Pedido.Data_Cadastro, 111) <='" + spData1.Value + "'";
-        StrSql = StrSql.ToString() + " Group by Web_Pedido.Codigo_Representante, CONVERT(nvarchar(10),  Web_Pedido.Data_Cadastro, 111) ";
-        StrSql = StrSql.ToString() + " Order by CONVERT(nvarchar(10),  Web_Pedido.Data_Cadastro, 111), Min(web_representante.Razao) Asc  ";
+        StrSql = StrSql + "Select CONVERT(nvarchar(10),  Web_Pedido.Data_Cadastro, 111) as Data_Cadastro, Codigo_Representante, SUM(vlr_total_liquido) as ValorTotal, MIN(web_representante.Razao) as Razao from Web_Pedido";
+        StrSql = StrSql + " Inner Join Web_Representante on Web_Representante.Codigo = Web_Pedido.Codigo_Representante";
+        StrSql = StrSql + " Where  CONVERT(nvarchar(10),  Web_Pedido.Data_Cadastro, 111) >= '" + spData.Value + "' And CONVERT(nvarchar(10),  Web_Pedido.Data_Cadastro, 111) <='" + spData1.Value + "'";
+        StrSql = StrSql + " Group by Web_Pedido.Codigo_Representante, CONVERT(nvarchar(10),  Web_Pedido.Data_Cadastro, 111) ";
+        StrSql = StrSql + " Order by CONVERT(nvarchar(10),  Web_Pedido.Data_Cadastro, 111), Min(web_representante.Razao) Asc  ";
 
         
         WebPedidos.Conexao ObjConexao = new WebPedidos.Conexao();
@@ -40,7 +40,7 @@ public class PedidosList
 
         SqlCommand MyCommand = new SqlCommand();
 
-        MyCommand.CommandText = StrSql.ToString();
+        MyCommand.CommandText = StrSql;
         MyCommand.Connection = MyConnection;
 
         SqlDataAdapter MyAdapter = new SqlDataAdapter();
