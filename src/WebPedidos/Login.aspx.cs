@@ -100,6 +100,7 @@ namespace WebPedidos
             {
                 HttpContext.Current.Session["Gerais.MensagemErro"] = ex.Message;
                 ret = false;
+                throw;
             }
             finally
             {

@@ -37,6 +37,18 @@ public sealed class Database
             if (statement.Trim().Length > 0) Execute(statement, new Dictionary<string, object>());
     }
 
+    // BEGIN, COMMIT or ROLLBACK of a session's transaction: from BEGIN to its end the session has the database to itself.
+    public void Transaction(string command)
+    {
+        if (command == "BEGIN") Monitor.Enter(connection);
+        using (var sqlite = connection.CreateCommand())
+        {
+            sqlite.CommandText = command;
+            sqlite.ExecuteNonQuery();
+        }
+        if (command != "BEGIN") Monitor.Exit(connection);
+    }
+
     public List<Result> Execute(string sql, Dictionary<string, object> parameters)
     {
         lock (connection)

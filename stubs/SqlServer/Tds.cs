@@ -1,5 +1,5 @@
 // Part of the SQL Server stand-in: the part of the TDS 7.4 protocol that Mono's SqlClient uses
-// (PRELOGIN without encryption, LOGIN7 with SQL authentication, SQL batches, sp_executesql RPCs).
+// (PRELOGIN without encryption, LOGIN7 with SQL authentication, SQL batches, sp_executesql RPCs, local transactions).
 using System.Net.Sockets;
 using System.Text;
 
@@ -7,7 +7,7 @@ namespace SqlServerStandIn;
 
 public sealed class TdsSession
 {
-    private const byte Batch = 0x01, Rpc = 0x03, Attention = 0x06, Login = 0x10, PreLogin = 0x12, Reply = 0x04;
+    private const byte Batch = 0x01, Rpc = 0x03, Attention = 0x06, Transaction = 0x0E, Login = 0x10, PreLogin = 0x12, Reply = 0x04;
     private const ushort More = 0x01, Error = 0x02, Count = 0x10;
     private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
 
@@ -15,6 +15,7 @@ public sealed class TdsSession
     private readonly Database database;
     private readonly string user, password;
     private int packetSize = 4096;
+    private bool inTransaction;
 
     public TdsSession(TcpClient client, Database database, string user, string password)
     {
@@ -35,8 +36,10 @@ public sealed class TdsSession
                 case Batch: Send(Execute(Encoding.Unicode.GetString(data, Headers(data), data.Length - Headers(data)), new(), false)); break;
                 case Rpc: RunRpc(data); break;
                 case Attention: Send(Done(0xFD, 0x20, 0, 0)); break;
+                case Transaction: RunTransaction(data); break;
             }
         }
+        if (inTransaction) database.Transaction("ROLLBACK");   // a connection closed inside its transaction
     }
 
     private bool ReadMessage(out byte type, out byte[] data)
@@ -131,6 +134,21 @@ public sealed class TdsSession
     }
 
     private static int Headers(byte[] data) => BitConverter.ToInt32(data, 0);
+
+    // Transaction manager request: 5 begins a transaction, 7 commits it, 8 rolls it back; the ENVCHANGE (8, 9 or 10)
+    // hands the client the transaction's descriptor, which it sends back in the ALL_HEADERS of its commands.
+    private void RunTransaction(byte[] data)
+    {
+        ushort request = BitConverter.ToUInt16(data, Headers(data));
+        byte[] descriptor = Concat(new byte[] { 8 }, BitConverter.GetBytes(1L));
+        var w = new BinaryWriter(new MemoryStream());
+        inTransaction = request == 5;
+        database.Transaction(inTransaction ? "BEGIN" : request == 7 ? "COMMIT" : "ROLLBACK");
+        if (inTransaction) EnvChange(w, 8, descriptor, new byte[] { 0 });
+        else EnvChange(w, request == 7 ? (byte)9 : (byte)10, new byte[] { 0 }, descriptor);
+        w.Write(Done(0xFD, 0, 0, 0));
+        Send(((MemoryStream)w.BaseStream).ToArray());
+    }
 
     private void RunRpc(byte[] data)
     {

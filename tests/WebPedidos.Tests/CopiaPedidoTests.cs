@@ -43,8 +43,11 @@ public class CopiaPedidoTests : IClassFixture<WebPedidosApp>
         Assert.False(File.Exists(Path.Combine(app.Raiz, "src", "WebPedidos", "Anexos", $"Pedido{numero}.pdf")));
     }
 
-    [Fact]
-    public void MailFailureLandsOnErro()
+    // Both copy pages; the error page shows the message once, also when it is posted back (its button without script).
+    [Theory]
+    [InlineData("rbrelat2")]
+    [InlineData("rbrelat1")]
+    public void MailFailureLandsOnErro(string opcao)
     {
         var admin = app.Entrar("admin", "admin");
         admin.Get("Security/Email.aspx");
@@ -52,10 +55,13 @@ public class CopiaPedidoTests : IClassFixture<WebPedidosApp>
         admin.Post(new() { [Campo("TxtPorta")] = "1", [Campo("BtnSalvar")] = "Salvar" });
         try
         {
-            string numero = Copia(admin, "rbrelat2");
+            string numero = Copia(admin, opcao);
             Assert.EndsWith("/Security/Erro.aspx", admin.Url.AbsolutePath);
-            Assert.Matches("(?i)connect|refused|conex", admin.Valor("Mensagem"));
+            string erro = admin.Valor("Mensagem");
+            Assert.Matches("(?i)connect|refused|conex", erro);
             Assert.DoesNotContain(Mensagem.Ler(app.Correio), m => m.Assunto.EndsWith(numero));
+            admin.Post(new() { [Campo("Btn_Voltar")] = "Voltar" });
+            Assert.Equal(erro, admin.Valor("Mensagem"));
         }
         finally
         {

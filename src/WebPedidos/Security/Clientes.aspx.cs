@@ -117,8 +117,9 @@ namespace WebPedidos
                     return ds;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                HttpContext.Current.Session["Gerais.MensagemErro"] = ex.Message;
                 return null;
             }
         }
@@ -210,7 +211,7 @@ namespace WebPedidos
             }
             else
             {
-                IncluirCliente();
+                Response.Redirect("Erro.aspx");
             }
 
         }

@@ -24,7 +24,13 @@ namespace WebPedidos.Security
             {
                 if (HttpContext.Current.Session["Gerais.MensagemSeleciona"].ToString() == string.Empty)
                 {
-                    WebPedidos.ComandoSQL.ExportPDF(ReportViewer1, Server.MapPath(Request.ApplicationPath), Convert.ToInt32(HttpContext.Current.Session["Gerais.TipoRelat"]));
+                    string sErro = WebPedidos.ComandoSQL.ExportPDF(ReportViewer1, Server.MapPath(Request.ApplicationPath), Convert.ToInt32(HttpContext.Current.Session["Gerais.TipoRelat"]));
+                    if (sErro != string.Empty)
+                    {
+                        HttpContext.Current.Session["Gerais.MensagemErro"] = sErro;
+                        Response.Redirect("Erro.aspx");
+                        return;
+                    }
                     HttpContext.Current.Session["Gerais.MensagemSeleciona"] = "OK";
                 }
             }

@@ -13,7 +13,7 @@ namespace WebPedidos
         {
             Session["Gerais.Pagina"] = "Erro";
            
-            this.Mensagem.Text = this.Mensagem.Text + Convert.ToString(HttpContext.Current.Session["Gerais.MensagemErro"]);
+            this.Mensagem.Text = Convert.ToString(HttpContext.Current.Session["Gerais.MensagemErro"]);
         }
 
         #endregion

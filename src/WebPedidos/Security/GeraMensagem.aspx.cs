@@ -236,7 +236,7 @@ namespace WebPedidos.Security
                 }
 
                 catch(Exception er)
-                { Session["Gerais.MensagemErro"] = er.Message; }
+                { Session["Gerais.MensagemErro"] = er.Message; Response.Redirect("Erro.aspx"); }
          
             }
         #endregion

@@ -716,7 +716,7 @@ namespace WebPedidos
                     StrSql.Append(" Inner Join Web_ReferenciaProduto as R on R.Produto = L.CodProd ");
                     StrSql.Append(" Inner Join Web_ItemPed as I on I.NumPed_Web = L.NumPed_Web and I.CodigoProduto = R.Referencia ");
                     StrSql.Append(" Where L.NumPed_Web = '" + TrataAspas(TextBox_NumPed.Text) + "'");
-                    StrSql.Append("   and L.CodProd = '" + TrataAspas(codprod) + "' or L.ItemPed = '0'");
+                    StrSql.Append("   and (L.CodProd = '" + TrataAspas(codprod) + "' or L.ItemPed = '0')");
                 }
             }
             catch (Exception er1)

@@ -64,8 +64,12 @@ namespace WebPedidos
             {
                 ds = pesquisa.RetornaDataSet(StrSql.ToString());
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                HttpContext.Current.Session["Gerais.MensagemErro"] = ex.Message;
+                Response.Redirect("Erro.aspx");
+                return;
+            }
 
             try
             {
@@ -75,8 +79,11 @@ namespace WebPedidos
                     DDL_Representante.DataBind();
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                HttpContext.Current.Session["Gerais.MensagemErro"] = ex.Message;
+                Response.Redirect("Erro.aspx");
+            }
         }
 
         protected void CarregaClientes()
@@ -96,8 +103,12 @@ namespace WebPedidos
             {
                 ds = pesquisa.RetornaDataSet(StrSql.ToString());
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                HttpContext.Current.Session["Gerais.MensagemErro"] = ex.Message;
+                Response.Redirect("Erro.aspx");
+                return;
+            }
 
             try
             {
@@ -107,8 +118,11 @@ namespace WebPedidos
                     DDL_Cliente.DataBind();
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                HttpContext.Current.Session["Gerais.MensagemErro"] = ex.Message;
+                Response.Redirect("Erro.aspx");
+            }
         }
 
         protected void Totaliza()
@@ -161,8 +175,12 @@ namespace WebPedidos
             {
                 ds = pesquisa.RetornaDataSet(StrSql.ToString());
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                HttpContext.Current.Session["Gerais.MensagemErro"] = ex.Message;
+                Response.Redirect("Erro.aspx");
+                return;
+            }
 
             try
             {
@@ -235,8 +253,12 @@ namespace WebPedidos
             {
                 ds = pesquisa.RetornaDataSet(StrSql.ToString());
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                HttpContext.Current.Session["Gerais.MensagemErro"] = ex.Message;
+                Response.Redirect("Erro.aspx");
+                return;
+            }
 
             try
             {

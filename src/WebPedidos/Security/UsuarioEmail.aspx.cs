@@ -46,8 +46,11 @@ namespace WebPedidos.Security
             {
                 Retorno = pesquisa.RetornaDataSet(StrSql.ToString());
             }
-            catch
+            catch (System.Exception erro)
             {
+                HttpContext.Current.Session["Gerais.MensagemErro"] = erro.Message;
+                Response.Redirect("Erro.aspx");
+                return;
             }
 
             try
@@ -71,8 +74,11 @@ namespace WebPedidos.Security
             {
                 Retorno1 = pesquisa.RetornaDataSet(StrSql.ToString());
             }
-            catch
+            catch (System.Exception erro)
             {
+                HttpContext.Current.Session["Gerais.MensagemErro"] = erro.Message;
+                Response.Redirect("Erro.aspx");
+                return;
             }
 
             try

@@ -284,10 +284,12 @@ namespace WebPedidos
             {
                 try
                 {
+                    SqlTransaction Transacao = Conn.BeginTransaction();
+
                     StrSql.Clear();
                     StrSql.Append("Delete From Web_ListaPV Where NumPed_Web = @NumPed_Web");
 
-                    SqlCommand LCmd = new SqlCommand(StrSql.ToString(), Conn);
+                    SqlCommand LCmd = new SqlCommand(StrSql.ToString(), Conn, Transacao);
                     LCmd.Parameters.AddWithValue("@NumPed_Web", (object)NumPed_Web ?? DBNull.Value);
                     retorno = LCmd.ExecuteNonQuery();
                     LCmd.Dispose();
@@ -295,7 +297,7 @@ namespace WebPedidos
                     StrSql.Clear();
                     StrSql.Append("Delete From Web_ItemPed Where NumPed_Web = @NumPed_Web");
 
-                    SqlCommand ICmd = new SqlCommand(StrSql.ToString(), Conn);
+                    SqlCommand ICmd = new SqlCommand(StrSql.ToString(), Conn, Transacao);
                     ICmd.Parameters.AddWithValue("@NumPed_Web", (object)NumPed_Web ?? DBNull.Value);
                     retorno = ICmd.ExecuteNonQuery();
                     ICmd.Dispose();
@@ -303,10 +305,12 @@ namespace WebPedidos
                     StrSql.Clear();
                     StrSql.Append("Update Web_Pedido Set Status = 'C' Where NumPed_Web = @NumPed_Web");
 
-                    SqlCommand Cmd = new SqlCommand(StrSql.ToString(), Conn);
+                    SqlCommand Cmd = new SqlCommand(StrSql.ToString(), Conn, Transacao);
                     Cmd.Parameters.AddWithValue("@NumPed_Web", (object)NumPed_Web ?? DBNull.Value);
                     retorno = Cmd.ExecuteNonQuery();
                     Cmd.Dispose();
+
+                    Transacao.Commit();
                 }
                 finally
                 {
