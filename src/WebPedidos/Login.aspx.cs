@@ -99,7 +99,6 @@ namespace WebPedidos
             catch (Exception ex)
             {
                 HttpContext.Current.Session["Gerais.MensagemErro"] = ex.Message;
-                ret = false;
                 throw;
             }
             finally
